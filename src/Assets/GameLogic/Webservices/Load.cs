@@ -1,0 +1,5 @@
+namespace Assets.GameLogic.Webservices {
+  public class Load {
+
+  }
+}

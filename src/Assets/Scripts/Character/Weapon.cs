@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Assets.GameLogic.Character
+{
+    public class Weapon : ScriptableObject
+    {
+        public int ID;
+    }
+}

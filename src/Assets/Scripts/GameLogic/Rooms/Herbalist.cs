@@ -1,0 +1,249 @@
+using Assets.Extensions;
+using Assets.GameLogic.Base;
+using Assets.GameLogic.Character;
+using Assets.GameLogic.Enemy;
+using Assets.GameLogic.Raid;
+using Assets.GameLogic.RoomInterfaces;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Assets.GameLogic.Rooms
+{
+    class Herbalist : MonoBehaviour, IRooms, IProductionRoom, ICapacityRoom
+    {
+        private string _name = "";
+        private int _id;
+        private RoomCategory _category;
+        
+
+
+     
+        
+
+
+private Manager _manager;
+        public List<Character.Character> _character;
+        private Abilitys _ability = Abilitys.Intelligence;
+        private int _recruitsNeeded = 10;
+        private int _baseCost = 500;
+        private int _incressInCost = 300;
+        private int _upgradeCostLv2 = 1500;
+        private int _upgradeCostLv3 = 2500;
+        private int _neededPoints;
+        private int _currentLevel = 1;
+        private int _baseSize = 1;
+        private DateTime _updatedDateTime;
+        private string _description;
+        private bool _isReadyForColection;
+        private int _capacity;
+        private int _output;
+        private int _pointsGained;
+        private List<IEnemy> _assignedEnemys;
+        private int _gem = 250;
+        private int _unlockCost = 7;
+        private bool _canBoost = false;
+
+        public Manager manager
+        {
+            get { return _manager; }
+            set { _manager = value; }
+        }
+
+        public string Name
+        {
+            get { return "Herbalist"; }
+        }
+
+        public int ID
+        {
+            get { return 4; }
+        }
+
+        public RoomCategory Category
+        {
+            get { return RoomCategory.Production; }
+        }
+
+        public Abilitys Ability
+        {
+            get { return Abilitys.Intelligence; }
+        }
+
+        public int RecruitsNeeded
+        {
+            get { return 10; }
+        }
+
+        public int BaseCost
+        {
+            get { return (int)((500 + IncressInCost * Assets.GameLogic.Webservices.SaveManager.getRoomCount(ID)) * StaticData.RoomCostReduction()); }
+        }
+
+        public int IncressInCost
+        {
+            get { return 300; }
+        }
+
+        public int UpgradeCostLV2
+        {
+            get { return 1500; }
+        }
+
+        public int UpgradeCostLV3
+        {
+            get { return 2500; }
+        }
+
+        public int CurrentLevel
+        {
+            get { return _currentLevel; }
+            set { _currentLevel = value; }
+        }
+
+        public int BaseSize
+        {
+            get { return 1; }
+        }
+
+        public string Description
+        {
+            get { return "Herbalist will start to remove any sickness that affects the people in your guild."; }
+        }
+
+        public List<Character.Character> AssignedCharacter
+        {
+            get { return _character; }
+            set { _character = value; }
+        }
+
+        public DateTime UpdatedDateTime
+        {
+            get { return _updatedDateTime; }
+            set { _updatedDateTime = value; }
+        }
+
+        public int Capacity
+        {
+            get { return _capacity; }
+        }
+
+        public int Output
+        {
+            get
+            {
+                switch (this.CurrentLevel)
+                {
+                    case 2: return 3;
+                    case 3: return 3;
+                    default: return 3;
+                }
+            }
+        }
+
+        public int NeededPoints
+        {
+            get { return 50; }
+        }
+
+        public int pointsGained
+        {
+            get { return _pointsGained; }
+            set { _pointsGained = value; }
+        }
+
+        public bool isReadyForColection
+        {
+            get { return _isReadyForColection; }
+            set { _isReadyForColection = value; }
+        }
+
+        public CapacityTypes CapacityType
+        {
+            get { return CapacityTypes.People; }
+        }
+
+
+        public void addToPool()
+        {
+
+            if (pointsGained >= NeededPoints && gameObject.transform.Find("selectHerbalist") == null && !FindObjectOfType<Assets.GameLogic.Raid.Raid>().isInRaid)
+            {
+                pointsGained = 0;
+                manager.Sickness -= Output;
+            }
+            this.Pool();
+        }
+
+        public int CapacityIncress
+        {
+            get
+            {
+                switch (CurrentLevel)
+                {
+                    case 2: return 0;
+                    case 3: return 0;
+                    default: return 0;
+                }
+            }
+        }
+
+        public float EquipmentCostPerMin
+        {
+            get
+            {
+                switch (this.CurrentLevel)
+                {
+                    case 2: return 0.63f;
+                    case 3: return 1.15f;
+                    default: return 0.52f;
+                }
+            }
+        }
+
+
+        public string imageFolder
+        {
+            get { return "Herbalist"; }
+        }
+
+        public void Update()
+        {
+
+        }
+        
+
+
+
+        public void OnClick()
+        {
+            
+        }
+
+        public void Start()
+        {
+            InvokeRepeating("addToPool", 1, 1);
+        }
+
+        public List<IEnemy> AssignedEnemys
+        {
+            get { return _assignedEnemys; }
+            set { _assignedEnemys = value; }
+        }
+
+        public int Gem
+        {
+            get { return 250; }
+        }
+
+        public int unlockCost
+        {
+            get { return 7; }
+        }
+
+        public bool CanBoost
+        {
+            get { return false; }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace Assets.UILogic.Base
+{
+    internal class DestroyIfInactive : MonoBehaviour
+    {
+        public void FixedUpdate()
+        {
+            DestroyIfInactive[] transforms =
+                gameObject.transform.GetComponentsInChildren<
+                    DestroyIfInactive>(true);
+            foreach (var destroyIfInactive in transforms)
+            {
+                if (!destroyIfInactive.gameObject.activeSelf)
+                {
+                    Destroy(destroyIfInactive.gameObject);
+                    System.GC.Collect();
+                }
+            }
+        }
+    }
+}

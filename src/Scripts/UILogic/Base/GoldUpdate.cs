@@ -1,0 +1,56 @@
+using System.Collections;
+using Assets.GameLogic.Base;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.UILogic.Base
+{
+    public class GoldUpdate : MonoBehaviour
+    {
+        public Manager Manager;
+        public int Gold;
+        public Text tx;
+        public UIParticleSystem sParticle;
+
+        public int Gem;
+        public Text gemtx;
+        public UIParticleSystem sgemParticle;
+        private ParticleSystem.EmissionModule em;
+        public GameObject LoadscreenGameObject;
+
+        // Use this for initialization
+        public void Start()
+        {
+            this.Gold = this.Manager.Gold1;
+            this.Gem = this.Manager.ManaStones;
+
+            this.StartCoroutine("CheckChange");
+        }
+
+        private IEnumerator CheckChange()
+        {
+            while (true)
+            {
+                if (this.Gold < this.Manager.Gold1)
+                {
+                    this.Gold += (this.Manager.Gold1 - this.Gold) > 10 ? 10 : 1;
+                    this.tx.text = this.Gold.ToString();
+                    this.sParticle.enabled = true;
+                }
+                else if (this.Gold > this.Manager.Gold1)
+                {
+                    this.Gold -= (this.Gold - this.Manager.Gold1) > 10 ? 10 : 1;
+                    this.tx.text = this.Gold.ToString();
+                    this.sParticle.enabled = true;
+                }
+                else
+                {
+                    this.tx.text = this.Gold.ToString();
+                    this.sParticle.enabled = false;
+                }
+
+                yield return 0.1f;
+            }
+        }
+    }
+}
