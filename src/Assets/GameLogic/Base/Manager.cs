@@ -933,7 +933,7 @@ namespace Assets.GameLogic.Base
         {
             if (SaveManager.GameSave.GuildLevel >= 7) //Sickness unlocked at 7
             {
-                sickness += numberOfCharecters / 10;
+                Sickness += numberOfCharecters / 10;
                 if (sickness >= 20 && !ToldAboutSickness)
                 {
                     ToldAboutSickness = true;
@@ -955,7 +955,7 @@ namespace Assets.GameLogic.Base
         {
             if (SaveManager.GameSave.GuildLevel >= 11) //Rats unlocked at 11
             {
-                rats += numberOfCharecters / 10;
+                Rats += numberOfCharecters / 10;
                 if (rats >= 20 && !ToldAboutRats)
                 {
                     ToldAboutRats = true;
@@ -1132,7 +1132,7 @@ namespace Assets.GameLogic.Base
         }
         public void rewardedGold(int gold)
         {
-            Gold += gold;
+            Gold1 += gold;
         }
         public void OpenChars()
         {

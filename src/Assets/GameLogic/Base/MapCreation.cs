@@ -9,7 +9,6 @@ using System.Linq;
 using UnityEngine.SceneManagement;
 using Assets.TextData;
 using Assets.GameLogic.Character;
-using Assets.GameLogic.Quest;
 using Assets.GameLogic.QuestsAndExploring;
 using Assets.GameLogic.Rooms.Dungeon;
 using Assets.GameLogic.Enemy;

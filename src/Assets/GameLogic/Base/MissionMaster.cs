@@ -6,7 +6,6 @@ using Assets.GameLogic.RoomInterfaces;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.UILogic.Base;
-using Assets.GameLogic.Quest;
 using Assets.TextData;
 
 namespace Assets.GameLogic.Base
@@ -236,7 +235,7 @@ namespace Assets.GameLogic.Base
             List<int> roomsSortedToLevel = new List<int>();
             foreach (var room in unlocked)
             {
-                if (room.Key <= SaveManager.GameSave.GuildLevel)
+                if (((IRooms)Activator.CreateInstance(room.Value)).unlockCost <= SaveManager.GameSave.GuildLevel)
                 {
                     roomsSortedToLevel.Add((((IRooms)Activator.CreateInstance(room.Value)).ID));
                 }

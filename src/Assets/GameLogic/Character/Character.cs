@@ -102,7 +102,7 @@ namespace Assets.GameLogic.Character
             while (true)
             {
                 yield return null;
-                if (isMoveing && Manager.SceenType == SceenType.Basemap)
+                if (isMoveing && Manager.SceenType == SceenType.MainGame)
                 {
                     this.gameObject.transform.position = Vector3.MoveTowards(this.gameObject.transform.position, MoveTo.transform.position, Time.deltaTime * .5f);
                 }
@@ -286,7 +286,7 @@ namespace Assets.GameLogic.Character
 
                     if (Vector2.Distance(new Vector2(wanderVector2.x, wanderVector2.y), new Vector2(this.gameObject.transform.position.x, this.gameObject.transform.position.y)) < .01f)
                     {
-                        if (Manager.SceenType == SceenType.Basemap)
+                        if (Manager.SceenType == SceenType.MainGame)
 						{
                         yield return new WaitForSeconds(2f);
 						}

@@ -1,5 +1,4 @@
 using Assets.GameLogic.Base;
-using Assets.GameLogic.Save;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using Assets.GameLogic.Save;
 using UnityEngine;
 using UnityEngine.UI;
 

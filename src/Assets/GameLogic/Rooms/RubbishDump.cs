@@ -6,7 +6,6 @@ using Assets.Extensions;
 using Assets.GameLogic.RoomInterfaces;
 using Assets.GameLogic.Base;
 using Assets.GameLogic.Character;
-using Assets.GameLogic.Scenes.MainGame_Screen;
 using Assets.GameLogic.Enemy;
 
 namespace Assets.GameLogic.Rooms

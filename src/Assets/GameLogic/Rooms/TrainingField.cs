@@ -6,7 +6,6 @@ using Assets.GameLogic.Base;
 using Assets.GameLogic.Webservices;
 using Assets.GameLogic.Character;
 using Assets.GameLogic.Enemy;
-using Assets.GameLogic.Sounds;
 using Assets.Extensions;
 using UnityEngine.EventSystems;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Assets.Extensions;
 using Assets.GameLogic.Base;
 using Assets.GameLogic.Character;
-using Assets.GameLogic.Equipment;
 using Assets.GameLogic.Events;
 using Assets.GameLogic.Raid;
 using Assets.GameLogic.RoomInterfaces;

@@ -1,4 +1,3 @@
-using Assets.GameLogic.Equipment;
 using Assets.GameLogic.Events;
 using Assets.UILogic.Reward;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Assets.GameLogic.Base;
-using Assets.GameLogic.Equipment;
 using Assets.UILogic.Reward;
 using UnityEngine;
 using UnityEngine.Purchasing;

@@ -20,8 +20,8 @@ namespace Assets.GameLogic.Events
                     if (objectives[i].QuantityEarned >= objectives[i].Quantity)
                     {
                         objectives[i].QuantityEarned = 0;
-                        objectives[i] = StaticData.ListOfObjectives.Where(e => objectives.Any(x => x.ObjectiveType != e.ObjectiveType)).ToList()[UnityEngine.Random.Range(0, StaticData.ListOfObjectives.Where(e => objectives.Any(x => x.ObjectiveType != e.ObjectiveType)).ToList().Count)];
                         manager.rewardAchived(objectives[i].RewardType, objectives[i].RewardQuantity);
+                        objectives[i] = StaticData.ListOfObjectives.Where(e => objectives.Any(x => x.ObjectiveType != e.ObjectiveType)).ToList()[UnityEngine.Random.Range(0, StaticData.ListOfObjectives.Where(e => objectives.Any(x => x.ObjectiveType != e.ObjectiveType)).ToList().Count)].DeepCopy();
                         manager.Renown += 500;
                         SaveManager.GameSave.objectives = objectives;
 

@@ -202,7 +202,7 @@ namespace Assets.GameLogic.Rooms.Dungeon
             if (AssignedCharacter != null && AssignedCharacter.Count > 0 && gameObject.GetComponentInChildren<Character.Character>() != null && EventType == DEventType.GoldDrop)
             {
                 var n = UnityEngine.Random.Range(50, 250);
-                SaveManager.GameSave.Gold += n;
+                manager.Gold1 += n;
                 manager.PopUpNotification.open("Gold Found", "+" + n);
                 EventType = DEventType.None;
             }//grab gold

@@ -23,7 +23,7 @@ namespace Assets.UILogic.Base
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (this.manager.SceenType == SceenType.Town) //Means in main town
+            if (this.manager.SceenType == SceenType.MainGame) //Means in main town
             {
                 SelectionUtility.clearRoomData();
                 SelectionUtility.clearMenus();

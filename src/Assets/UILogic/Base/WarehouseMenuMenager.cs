@@ -1,5 +1,4 @@
 using Assets.GameLogic.Base;
-using Assets.GameLogic.Character.Equipment;
 using Assets.GameLogic.Webservices;
 using Assets.UILogic.Reward;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using Assets.GameLogic.Base;
 using Assets.GameLogic.Character;
-using Assets.GameLogic.Character.Equipment;
 using Assets.GameLogic.Enemy;
 using Assets.GameLogic.Events;
-using Assets.GameLogic.Events.Quests;
 using Assets.GameLogic.RoomInterfaces;
 using Assets.GameLogic.Spells;
 using Assets.GameLogic.Webservices;

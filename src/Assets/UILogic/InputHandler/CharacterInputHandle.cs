@@ -109,7 +109,7 @@ namespace Assets.UILogic.InputHandler
         public void OnDrag(PointerEventData eventData)
         {
             
-            if (manager.SceenType == SceenType.Town)
+            if (manager.SceenType == SceenType.MainGame)
             {
                 xadd = 0f;
                 yadd = 0f;
@@ -222,7 +222,7 @@ namespace Assets.UILogic.InputHandler
             {
                 if (assignedGameObject.tag == "Dirt" || assignedGameObject.tag == "Background")
                 {
-                    if (this.manager.SceenType == SceenType.Town)
+                    if (this.manager.SceenType == SceenType.MainGame)
                     {
                         this.character.AssignedTo = null;
                         if (oldRoom != null)
@@ -273,7 +273,7 @@ namespace Assets.UILogic.InputHandler
 
                     this.character.Wandering = false;
 
-                    if (assignedRoom.AssignedCharacter.Count > 2 && manager.SceenType == SceenType.Town)
+                    if (assignedRoom.AssignedCharacter.Count > 2 && manager.SceenType == SceenType.MainGame)
                     {
                         var removeMembre = assignedRoom.AssignedCharacter.OrderBy(e => e.getSkill(assignedRoom.Ability)).Where(e => e != this.character).First();
                         assignedRoom.AssignedCharacter.Remove(removeMembre);

@@ -1,6 +1,5 @@
 using Assets.GameLogic.Base;
 using Assets.GameLogic.Webservices;
-using Assets.UILogic.GameObjects.Rooms;
 
 using Assets.TextData;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Assets.GameLogic.Base;
 using Assets.GameLogic.Character;
 using Assets.GameLogic.Webservices;
-using Assets.UILogic.GameObjects.Rooms;
 
 using Assets.TextData;
 using UnityEngine.UI;

@@ -327,7 +327,7 @@ namespace Assets.UILogic.Base
                 if (selectedGameObject.tag == "Dirt" ||
                     selectedGameObject.tag == "Background")
                 {
-                    if (Manager.SceenType == GameLogic.Enums.SceenType.Play)
+                    if (Manager.SceenType == SceenType.MainGame)
                     {
                         character.AssignedTo = null;
 
@@ -395,7 +395,7 @@ namespace Assets.UILogic.Base
                             FindAll(e => e != null);
                     if (assignedToRoom.AssignedCharacter.Count >
                         2 &&
-                        Manager.SceenType == GameLogic.Enums.SceenType.Play)
+                        Manager.SceenType == SceenType.MainGame)
                     {
                         var charRemove =
                             assignedToRoom.AssignedCharacter.

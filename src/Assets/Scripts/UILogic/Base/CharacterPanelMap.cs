@@ -93,7 +93,7 @@ namespace Assets.UILogic.Base
                         SaveManager.GameSave.CharectersOnQuests.Add(Manager.characterToData(character));
 
 
-                        StaticData.CharToUseInQuest = SaveManager.GameSave.CharectersOnQuests.Count;
+                        StaticData.CharToUseInQuest = SaveManager.GameSave.CharectersOnQuests.Count - 1;
                         SaveManager.GameSave.Charecters.Remove(Manager.characterToData(character));
                         Manager.saveManager.initSave();
                         SceneManager.LoadScene(2);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.GameLogic.Base;
-using Assets.GameLogic.Webservices.SaveManager;
 using Assets.UILogic.Base;
 using Assets.UILogic.Reward;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using Assets.GameLogic.Base;
 using Assets.GameLogic.RoomInterfaces;
-using Assets.GameLogic.Webservices.SaveManager;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,6 +1,6 @@
 using Assets.GameLogic.Base;
 using Assets.GameLogic.RoomInterfaces;
-using Assets.GameLogic.Webservices.SaveManager;
+using static Assets.GameLogic.Webservices.SaveManager;
 using Assets.UILogic.Base;
 using System.Collections.Generic;
 using UnityEngine;

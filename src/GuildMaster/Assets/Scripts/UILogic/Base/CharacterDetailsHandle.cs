@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.GameLogic.Base;
 using Assets.GameLogic.Character;
-using Assets.GameLogic.Character.Equipment;
 using Assets.GameLogic.RoomInterfaces;
 using Assets.GameLogic.Webservices;
 using Assets.UILogic.Reward;
@@ -51,7 +50,7 @@ namespace Assets.UILogic.Base
 
         public void FixedUpdate()
         {            
-            if (Manager.SceenType == ViewType.NormalView)
+            if (Manager.SceenType == SceenType.MainGame)
             {
                 if (Character1.isExploring)
                 {
@@ -254,7 +253,7 @@ namespace Assets.UILogic.Base
                     ReviveGameObject.SetActive(false);
                 }
                 ReturnButtoneGameObject.gameObject.SetActive(false);
-                if (Manager.SceenType == ViewType.NormalView)
+                if (Manager.SceenType == SceenType.MainGame)
                 {
                     ExploreButtonGameObject.gameObject.SetActive(true);
                 }
@@ -313,21 +312,21 @@ namespace Assets.UILogic.Base
         {
             SpellsPannelGameObject.SetActive(false);
             loaderObject.SetActive(true);
-            loader.BuildContent(Character1, EquipmentType.Weapon);
+            loader.BuildContent(Character1, Equipment.EquipmentType.Weapon);
         }
 
         public void openArmorEquip()
         {
             SpellsPannelGameObject.SetActive(false);
             loaderObject.SetActive(true);
-            loader.BuildContent(Character1, EquipmentType.Armor);
+            loader.BuildContent(Character1, Equipment.EquipmentType.Armor);
         }
 
         public void openMiscEquip()
         {
             SpellsPannelGameObject.SetActive(false);
             loaderObject.SetActive(true);
-            loader.BuildContent(Character1, EquipmentType.Misc);
+            loader.BuildContent(Character1, Equipment.EquipmentType.Misc);
         }
 
         public void sendToExplore()

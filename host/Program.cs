@@ -1,0 +1,255 @@
+// The host: starts the game as the Unity player does, runs the frames and turns typed commands
+// (DESIGN.md "The host's commands") into the player's taps, drags, keys and looks.
+// Usage: Host [--data DIR] [SCRIPT]   (commands from SCRIPT, or standard input)
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+using Assets.GameLogic.RoomInterfaces;
+
+namespace Host
+{
+    public static class Program
+    {
+        private static readonly Regex TileName = new Regex(@"^-?\d+,-?\d+$");
+
+        public static int Main(string[] args)
+        {
+            string data = "data";
+            string script = null;
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == "--data" && i + 1 < args.Length)
+                {
+                    data = args[++i];
+                }
+                else
+                {
+                    script = args[i];
+                }
+            }
+
+            TextReader input = script == null ? Console.In : new StreamReader(script);
+            Setup.Start(data);
+            Engine.Frame();
+            string line;
+            while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#"))
+                {
+                    continue;
+                }
+                try
+                {
+                    Run(Split(line));
+                }
+                catch (QuitException)
+                {
+                    break;
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("error: " + e.Message);
+                }
+            }
+            return 0;
+        }
+
+        private class QuitException : Exception
+        {
+        }
+
+        // One command. Click and look take the rest of the line as PATH; type takes it as TEXT.
+        private static void Run(List<string> a)
+        {
+            string cmd = a[0];
+            string rest = string.Join(" ", a.GetRange(1, a.Count - 1));
+            switch (cmd)
+            {
+                case "quit":
+                    throw new QuitException();
+                case "wait":
+                    Engine.Run(float.Parse(Arg(a, 1), CultureInfo.InvariantCulture));
+                    break;
+                case "click":
+                    Act(rest, go => Engine.Click(go));
+                    break;
+                case "drag":
+                    GameObject onto = Setup.Find(Arg(a, 2));
+                    if (onto == null)
+                    {
+                        Console.WriteLine("no such object: " + a[2]);
+                        break;
+                    }
+                    Act(Arg(a, 1), go => Engine.Drag(go, onto));
+                    break;
+                case "type":
+                    Act(Arg(a, 1), go =>
+                    {
+                        InputField field = Need<InputField>(go);
+                        field.text = string.Join(" ", a.GetRange(2, a.Count - 2));
+                        field.onEndEdit.Invoke(field.text);
+                    });
+                    break;
+                case "slide":
+                    Act(Arg(a, 1), go =>
+                    {
+                        Need<Slider>(go).value = float.Parse(Arg(a, 2), CultureInfo.InvariantCulture);
+                    });
+                    break;
+                case "key":
+                    Engine.Press((KeyCode)Enum.Parse(typeof(KeyCode), Arg(a, 1), true));
+                    Engine.Frame();
+                    break;
+                case "look":
+                    Look(rest);
+                    break;
+                default:
+                    Console.WriteLine("unknown command: " + cmd);
+                    break;
+            }
+        }
+
+        private static string Arg(List<string> a, int i)
+        {
+            if (i >= a.Count)
+            {
+                throw new Exception(a[0] + ": missing argument");
+            }
+            return a[i];
+        }
+
+        private static T Need<T>(GameObject go) where T : Component
+        {
+            T c = go.GetComponent<T>();
+            if (c == null)
+            {
+                throw new Exception(go.name + " has no " + typeof(T).Name);
+            }
+            return c;
+        }
+
+        // Finds PATH, does the action, then runs one frame so its effect shows.
+        private static void Act(string path, Action<GameObject> act)
+        {
+            GameObject go = Setup.Find(path);
+            if (go == null)
+            {
+                Console.WriteLine("no such object: " + path);
+                return;
+            }
+            act(go);
+            Engine.Frame();
+        }
+
+        // Words split on spaces; "double quotes" keep spaces in one word.
+        private static List<string> Split(string line)
+        {
+            var words = new List<string>();
+            var word = new StringBuilder();
+            bool quoted = false;
+            bool any = false;
+            foreach (char c in line)
+            {
+                if (c == '"')
+                {
+                    quoted = !quoted;
+                    any = true;
+                }
+                else if (c == ' ' && !quoted)
+                {
+                    if (any)
+                    {
+                        words.Add(word.ToString());
+                    }
+                    word.Clear();
+                    any = false;
+                }
+                else
+                {
+                    word.Append(c);
+                    any = true;
+                }
+            }
+            if (any)
+            {
+                words.Add(word.ToString());
+            }
+            return words;
+        }
+
+        // Prints the active objects under PATH (or every scene root) as an indented tree.
+        private static void Look(string path)
+        {
+            if (path.Length == 0)
+            {
+                foreach (GameObject root in Setup.Roots())
+                {
+                    if (root != null && root.activeInHierarchy)
+                    {
+                        Print(root, 0);
+                    }
+                }
+                return;
+            }
+            GameObject go = Setup.Find(path);
+            if (go == null)
+            {
+                Console.WriteLine("no such object: " + path);
+                return;
+            }
+            Print(go, 0);
+        }
+
+        private static void Print(GameObject go, int depth)
+        {
+            var line = new StringBuilder(new string(' ', depth * 2)).Append(go.name);
+            if (TileName.IsMatch(go.name))
+            {
+                // A village tile: its tag and room, not its children.
+                IRooms room = go.GetComponent<IRooms>();
+                line.Append(' ').Append(go.tag).Append(' ').Append(room == null ? "-" : room.GetType().Name);
+                Console.WriteLine(line);
+                return;
+            }
+            Text text = go.GetComponent<Text>();
+            if (text != null)
+            {
+                line.Append(' ').Append(Quote(text.text));
+            }
+            InputField field = go.GetComponent<InputField>();
+            if (field != null)
+            {
+                line.Append(" [input ").Append(Quote(field.text)).Append(']');
+            }
+            Slider slider = go.GetComponent<Slider>();
+            if (slider != null)
+            {
+                line.Append(" [slider ").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+            }
+            Button button = go.GetComponent<Button>();
+            if (button != null && !button.interactable)
+            {
+                line.Append(" [locked]");
+            }
+            Console.WriteLine(line);
+            foreach (Transform child in go.transform)
+            {
+                if (child.gameObject.activeInHierarchy)
+                {
+                    Print(child.gameObject, depth + 1);
+                }
+            }
+        }
+
+        private static string Quote(string s)
+        {
+            return "\"" + (s ?? "").Replace("\r", "").Replace("\n", "\\n") + "\"";
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Assets.GameLogic.Base
+{
+    public enum Abilitys
+    {
+        Strength,
+        Perception,
+        Endurance,
+        Speech,
+        Intelligence,
+        Agility,
+        Speed,
+        Willpower
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.GameLogic.Base
+{
+    public enum state
+    {
+        none = 0,
+        buildMode,
+        dragCharecter
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.GameLogic.Enemy
+{
+    public enum creatureType
+    {
+        Bandit,
+        Thief,
+        Goblin
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.GameLogic.RoomInterfaces
+{
+    public enum RoomCategory
+    {
+        Capacity,
+        Dirt,
+        Production,
+        Training
+    }
+}
