@@ -14,13 +14,15 @@ namespace Host
 {
     public static partial class GameScene
     {
-        // Gold: GoldUpdate counts tx up or down to Manager.Gold1, with its particles on while it moves.
+        // Gold: GoldUpdate counts tx up or down to Manager.Gold1, with its particles on while it moves, and shows the gems in gemtx.
         private static GoldUpdate Gold(GameObject hud, Manager manager)
         {
             var gold = Ui.Add<GoldUpdate>("Gold", hud);
             gold.Manager = manager;
             gold.tx = Ui.Text("GoldText", gold.gameObject, "0");
             gold.sParticle = gold.gameObject.AddComponent<UIParticleSystem>();
+            gold.gemtx = Ui.Text("GemText", gold.gameObject, "0");
+            gold.sgemParticle = Ui.Add<UIParticleSystem>("GemParticle", gold.gameObject);
             return gold;
         }
 

@@ -165,9 +165,10 @@ namespace Host
         // A scene-level prefab asset by name (see RegisterAll), or null.
         public static GameObject Get(string name)
         {
-            if (Scene.Count == 0)
+            GameObject any;
+            if (!Scene.TryGetValue("SelectBuild", out any) || any == null)
             {
-                RegisterAll();
+                RegisterAll(); // not built yet, or dropped by Engine.Reset
             }
             GameObject go;
             return Scene.TryGetValue(name, out go) ? go : null;
@@ -233,7 +234,7 @@ namespace Host
         }
 
         // A button that closes (deactivates) the panel.
-        private static Button Close(GameObject parent, GameObject panel, string name = "CloseButton")
+        private static Button Close(GameObject parent, GameObject panel, string name)
         {
             return Btn(name, parent, panel, "SetActive", 0);
         }
@@ -261,7 +262,7 @@ namespace Host
             GameObject content = Ui.Obj("Content", list.gameObject);
             list.ContentGameObject = content;
             list.BuildButtonGameObject = BuildRow();
-            Close(root, root);
+            Close(root, root, "CloseBuildButton");
             return root;
         }
 
@@ -277,8 +278,8 @@ namespace Host
             d.RoomImage = Ui.Image("RoomImage", row);
             d.LockedGameObject = Ui.Obj("Locked", row);
             Ui.Text("LockedText", d.LockedGameObject, "Locked");
-            d.BuildButton = Btn("BuildButton", row, d, "build");
-            Btn("CraftButton", row, d, "craft");
+            d.BuildButton = Btn("BuildRoomButton", row, d, "build");
+            Btn("CraftRoomButton", row, d, "craft");
             return row;
         }
 
@@ -288,9 +289,9 @@ namespace Host
             GameObject root = Panel("RemovePanel", true);
             var h = root.AddComponent<Assets.UILogic.Base.RemovePanel>();
             Ui.Text("MessageText", root, "Remove this room? Half its cost comes back.");
-            Button remove = Btn("RemoveButton", root, h, "Remove");
+            Button remove = Btn("ConfirmRemoveButton", root, h, "Remove");
             Call(remove.gameObject, root, "SetActive", 0);
-            Close(root, root, "CancelButton");
+            Close(root, root, "CancelRemoveButton");
             return root;
         }
 
@@ -305,7 +306,7 @@ namespace Host
             h.RoomGameObject = Ui.Obj("NewRoom", root);
             Ui.Text("NewRoomText", h.RoomGameObject, "New room unlocked!");
             h.RoomImage = Ui.Image("RoomImage", h.RoomGameObject);
-            Close(root, root, "OkButton");
+            Close(root, root, "LevelUpOkButton");
             return root;
         }
 
@@ -317,7 +318,7 @@ namespace Host
             var h = root.AddComponent<DailyRewardMap>();
             Ui.Text("TitleText", root, "Daily reward");
             h.RewardText = Ui.Text("RewardText", root);
-            Close(root, root, "CollectButton");
+            Close(root, root, "CollectDailyButton");
             return root;
         }
 
@@ -328,9 +329,9 @@ namespace Host
             root.AddComponent<OpenWithPop>();
             Component h = AddGame(root, "Assets.UILogic.Base.SalesPitch");
             Ui.Text("MessageText", root, "Chests of treasure await in the shop!");
-            Button shop = Btn("ShopButton", root, h, "openIAP");
+            Button shop = Btn("OpenShopButton", root, h, "openIAP");
             Call(shop.gameObject, root, "SetActive", 0);
-            Close(root, root);
+            Close(root, root, "ClosePitchButton");
             return root;
         }
 
@@ -345,10 +346,10 @@ namespace Host
             h.RenownText = Ui.Text("RenownText", root);
             h.GoldText = Ui.Text("GoldText", root);
             h.GemText = Ui.Text("GemText", root);
-            h.ButtonGameObject = Btn("CollectButton", root, h, "Collect").gameObject;
-            h.AbandonGameObject = Btn("AbandonButton", root, h, "Abbandon").gameObject;
-            Btn("ObjectivesButton", root, h, "OpenObjectives");
-            Close(root, root);
+            h.ButtonGameObject = Btn("CollectMissionButton", root, h, "Collect").gameObject;
+            h.AbandonGameObject = Btn("AbandonMissionButton", root, h, "Abbandon").gameObject;
+            Btn("ToObjectivesButton", root, h, "OpenObjectives");
+            Close(root, root, "CloseMissionButton");
             return root;
         }
 
@@ -373,7 +374,7 @@ namespace Host
             h.ChangeNameInputField = Ui.Add<InputField>("ChangeNameInputField", root);
             Call(h.ChangeNameInputField.gameObject, h, "submitName");
             Btn("ChangeNameButton", root, h.ChangeNameInputField.gameObject, "SetActive", 1);
-            Close(root, root);
+            Close(root, root, "CloseStatisticsButton");
             return root;
         }
 
@@ -395,8 +396,8 @@ namespace Host
                 o.RewardImage = Ui.Image("RewardImage", o.gameObject);
                 h.ObjectiveHandles[i] = o;
             }
-            Btn("MissionsButton", root, h, "OpenMissions");
-            Close(root, root);
+            Btn("ToMissionsButton", root, h, "OpenMissions");
+            Close(root, root, "CloseObjectivesButton");
             return root;
         }
 
@@ -408,7 +409,7 @@ namespace Host
             h.SkillText = Ui.Text("SkillText", root);
             h.ContentsGameObject = Ui.Obj("Contents", root);
             h.SkillDetailsGameObject = SkillRow();
-            Close(root, root);
+            Close(root, root, "CloseSkillsButton");
             return root;
         }
 
@@ -423,7 +424,7 @@ namespace Host
             d.GoldText = Ui.Text("GoldText", row);
             d.AbillityText = Ui.Text("AbillityText", row);
             d.ImageSprite = Ui.Image("ImageSprite", row);
-            Btn("UnlockButton", row, d, "unlock");
+            Btn("UnlockSkillButton", row, d, "unlock");
             return row;
         }
 
@@ -439,7 +440,7 @@ namespace Host
             h.CountText = Ui.Text("CountText", h.gameObject);
             h.ContenTransform = Ui.Obj("Content", h.gameObject).transform;
             h.CharacterPanel = CharacterRow();
-            Close(h.gameObject, h.gameObject);
+            Close(h.gameObject, h.gameObject, "CloseCharacterListButton");
             return root;
         }
 
@@ -476,7 +477,7 @@ namespace Host
             Btn("OpenChestButton4", root, h, "openPlatinumChest", null, "Open platinum chest");
             Btn("BuyPotionButton", root, h, "buyPotions", null, "Buy potion (100 gold)");
             h.loader = Loader("Items", root, ItemRow("ItemRow", false));
-            Close(root, root);
+            Close(root, root, "CloseWarehouseButton");
             return root;
         }
 
@@ -506,12 +507,12 @@ namespace Host
             b.AmountText = Ui.Text("AmountText", b.HeaderAmmountImage.gameObject);
             if (equip)
             {
-                Btn("EquipButton", row, b, "equip");
+                Btn("EquipItemButton", row, b, "equip");
             }
             else
             {
-                Btn("SellButton", row, b, "sell");
-                Btn("DeconstructButton", row, b, "deconstruct");
+                Btn("SellItemButton", row, b, "sell");
+                Btn("DeconstructItemButton", row, b, "deconstruct");
             }
             return row;
         }
@@ -523,8 +524,8 @@ namespace Host
             GameObject root = Panel("SellItemPanel", false, false);
             var h = root.AddComponent<SellAndDeconstructPanel>();
             h.MessageText = Ui.Text("MessageText", root);
-            Btn("SellButton", root, h, "Sell", null, "Yes");
-            Close(root, root, "CancelButton");
+            Btn("ConfirmSellButton", root, h, "Sell");
+            Close(root, root, "CancelSellButton");
             return root;
         }
 
@@ -533,7 +534,7 @@ namespace Host
             GameObject root = Panel("QuestPanel", true);
             root.AddComponent<QuestMenuHandel>();
             Ui.Text("MessageText", root, "Send an apprentice into the dungeon from the quest hub.");
-            Close(root, root);
+            Close(root, root, "CloseQuestButton");
             return root;
         }
 
@@ -543,7 +544,7 @@ namespace Host
             var h = root.AddComponent<RaidRewardHandel>();
             h.EnemyCountText = Ui.Text("EnemyCountText", root);
             h.RaidRewardText = Ui.Text("RaidRewardText", root);
-            Close(root, root);
+            Close(root, root, "CloseRaidRewardButton");
             return root;
         }
 
@@ -604,7 +605,7 @@ namespace Host
             }
             Button crate = Btn("BuyCrate", root, iap, "Fulfill", null, "Unlimited storage crate");
             AddGame(crate.gameObject, "Assets.GameLogic.Webservices.CrateGot");
-            Close(root, root);
+            Close(root, root, "CloseShopButton");
             return root;
         }
 

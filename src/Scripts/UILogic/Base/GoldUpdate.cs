@@ -48,6 +48,9 @@ namespace Assets.UILogic.Base
                     this.tx.text = this.Gold.ToString();
                     this.sParticle.enabled = false;
                 }
+                this.sgemParticle.enabled = this.Gem != this.Manager.ManaStones;
+                this.Gem = this.Manager.ManaStones;
+                this.gemtx.text = this.Gem.ToString();
 
                 yield return 0.1f;
             }

@@ -1,0 +1,63 @@
+// Test helper: runs the game as the host joins it, in a fresh data folder per test.
+using System;
+using System.IO;
+using Assets.GameLogic.Base;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    public static class Play
+    {
+        public static string NewData()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "eleridan-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        // Scene 0, as the host starts it.
+        public static string Menu(string data = null)
+        {
+            data = data ?? NewData();
+            Engine.Reset();
+            UnityEngine.Random.InitState(1);
+            Setup.Start(data);
+            Engine.Frame();
+            return data;
+        }
+
+        // Scene 0, then the start button, until the village has loaded.
+        public static Manager Village(string data = null)
+        {
+            Menu(data);
+            Tap("StartButton");
+            Engine.Run(4);
+            var manager = GameObject.Find("Manager").GetComponent<Manager>();
+            Assert.False(manager.mapIsLoading);
+            return manager;
+        }
+
+        public static GameObject Find(string path)
+        {
+            var go = Setup.Find(path);
+            Assert.True(go != null, "no such object: " + path);
+            return go;
+        }
+
+        // The player's tap, and the frame that shows it.
+        public static void Tap(string path)
+        {
+            Engine.Click(Find(path));
+            Engine.Frame();
+        }
+
+        public static string Text(string path)
+        {
+            return Find(path).GetComponent<UnityEngine.UI.Text>().text;
+        }
+    }
+}
