@@ -103,7 +103,12 @@ namespace Host
                     });
                     break;
                 case "key":
-                    Engine.Press((KeyCode)Enum.Parse(typeof(KeyCode), Arg(a, 1), true));
+                    if (!Enum.TryParse(Arg(a, 1), true, out KeyCode key))
+                    {
+                        Console.WriteLine("no such key: " + a[1]);
+                        break;
+                    }
+                    Engine.Press(key);
                     Engine.Frame();
                     break;
                 case "look":
@@ -211,9 +216,17 @@ namespace Host
             var line = new StringBuilder(new string(' ', depth * 2)).Append(go.name);
             if (TileName.IsMatch(go.name))
             {
-                // A village tile: its tag and room, not its children.
+                // A village tile: its tag and room, and who stands on it (apprentices, enemies, markers).
                 IRooms room = go.GetComponent<IRooms>();
                 line.Append(' ').Append(go.tag).Append(' ').Append(room == null ? "-" : room.GetType().Name);
+                foreach (Transform child in go.transform)
+                {
+                    var who = child.GetComponent<Assets.GameLogic.Character.Character>();
+                    if (child.gameObject.activeInHierarchy && !child.name.StartsWith("PathPointCenter"))
+                    {
+                        line.Append(" [").Append(child.name).Append(who == null ? "" : " " + Quote(who.Name)).Append(']');
+                    }
+                }
                 Console.WriteLine(line);
                 return;
             }
