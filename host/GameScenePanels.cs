@@ -279,29 +279,33 @@ namespace Host
         }
 
         // The fight panel (scene 2), opened by a dungeon room with enemies after the "Fight!" banner.
-        // It holds what CombatLogic reads and what CombatLogicOld reads (the stamina sliders, the
-        // attack values and damage texts), so either can run it.
-        private static CombatLogic Combat(GameObject canvas, Manager manager)
+        // Manager.CombatLogic is CombatLogicOld (the full rules, one enemy): the stamina sliders, the
+        // attack values and damage texts.
+        private static CombatLogicOld Combat(GameObject canvas, Manager manager)
         {
-            var combat = Ui.Add<CombatLogic>("CombatPanel", canvas, active: false);
+            var combat = Ui.Add<CombatLogicOld>("CombatPanel", canvas, active: false);
             GameObject go = combat.gameObject;
             combat.Manager = manager;
             combat.Notification = manager.PopUpNotification;
             combat.YourHealthText = Ui.Text("YourHealthText", go);
             combat.EnemyHealthText = Ui.Text("EnemyHealthText", go);
-            Stamina("YourSlider", go);
-            Stamina("EnemySlider", go);
-            Ui.Text("YourAttack", Ui.Obj("YourAttackGameObject", go, active: false));
-            Ui.Text("EnemyAttack", Ui.Obj("EnemyAttackGameObject", go, active: false));
-            Ui.Text("yourDamage", go).gameObject.SetActive(false);
-            Ui.Text("EnemyDamage", go).gameObject.SetActive(false);
+            combat.YourSlider = Stamina("YourSlider", go);
+            combat.EnemySlider = Stamina("EnemySlider", go);
+            combat.YourAttackGameObject = Ui.Obj("YourAttackGameObject", go, active: false);
+            combat.YourAttack = Ui.Text("YourAttack", combat.YourAttackGameObject);
+            combat.EnemyAttackGameObject = Ui.Obj("EnemyAttackGameObject", go, active: false);
+            combat.EnemyAttack = Ui.Text("EnemyAttack", combat.EnemyAttackGameObject);
+            combat.yourDamage = Ui.Text("yourDamage", go);
+            combat.yourDamage.gameObject.SetActive(false);
+            combat.EnemyDamage = Ui.Text("EnemyDamage", go);
+            combat.EnemyDamage.gameObject.SetActive(false);
             Ui.Button("AttackButton", go, combat.Attack);
             Ui.Button("DefendButton", go, combat.Defend);
             return combat;
         }
 
         // A stamina slider with its "value/max" label.
-        private static void Stamina(string name, GameObject parent)
+        private static Slider Stamina(string name, GameObject parent)
         {
             Slider slider = Ui.Slider(name, parent);
             slider.maxValue = 10f;
@@ -309,6 +313,7 @@ namespace Host
             var label = slider.gameObject.AddComponent<EnergyBarLable>();
             label.slider = slider;
             label.text = Ui.Text("Text", slider.gameObject);
+            return slider;
         }
 
         // The dungeon event panel (scene 2), shown by a trap room.

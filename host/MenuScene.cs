@@ -54,7 +54,7 @@ namespace Host
             Ui.Button("StartButton", canvas, menu.startGame);
             Ui.Button("QuitButton", canvas, menu.quit);
 
-            // RatePrompt: the panel shows on the third start; either answer closes it.
+            // RatePrompt: the panel shows on the fourth start (three counted first); either answer closes it.
             var rate = Ui.Add<RatePrompt>("RatePrompt", canvas);
             GameObject panel = Ui.Obj("RatePanel", rate.gameObject, active: false);
             rate.ratePanelGameObject = panel;

@@ -633,6 +633,12 @@ namespace Host
             c.LevelupGameObject.SetActive(false);
             c.Health = Ui.Obj("Health", root, null, false);
             c.HealthSlider = Ui.Slider("HealthSlider", c.Health);
+            // "SpeechBubble": what the apprentice says while the camera is zoomed in; hidden until it speaks.
+            var bubble = Ui.Add<SpeechBubble>("SpeechBubble", root);
+            bubble.image = bubble.gameObject.AddComponent<Image>();
+            bubble.image.enabled = false;
+            bubble.Text = Ui.Text("SpeechText", bubble.gameObject);
+            bubble.Text.gameObject.SetActive(false);
             return root;
         }
 

@@ -102,6 +102,13 @@ namespace Host
                         Need<Slider>(go).value = float.Parse(Arg(a, 2), CultureInfo.InvariantCulture);
                     });
                     break;
+                case "pinch":
+                    // Two fingers moving apart by PIXELS (zoom in) or together (negative), for one frame.
+                    float apart = float.Parse(Arg(a, 1), CultureInfo.InvariantCulture);
+                    Input.touches = new[] { new Touch(), new Touch { position = new Vector2(1000f + apart, 0f), deltaPosition = new Vector2(apart, 0f) } };
+                    Engine.Frame();
+                    Input.touches = new Touch[0];
+                    break;
                 case "key":
                     if (!Enum.TryParse(Arg(a, 1), true, out KeyCode key))
                     {
@@ -244,6 +251,17 @@ namespace Host
             if (slider != null)
             {
                 line.Append(" [slider ").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+            }
+            UIProgressBar bar = go.GetComponent<UIProgressBar>();
+            if (bar != null)
+            {
+                line.Append(" [bar ").Append(bar.fillAmount.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+            }
+            Camera camera = go.GetComponent<Camera>();
+            if (camera != null)
+            {
+                // Where the camera looks: which part of the map the screen shows.
+                line.Append(" [at ").Append(camera.transform.position.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(", ").Append(camera.transform.position.y.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
             }
             Button button = go.GetComponent<Button>();
             if (button != null && !button.interactable)

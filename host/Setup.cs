@@ -86,12 +86,24 @@ namespace Host
             {
                 return t.gameObject;
             }
+            // "Name#N": the Nth active child of that name (rows that a list makes from one prefab).
+            string name = parts[i];
+            int hash = name.LastIndexOf('#');
+            int nth;
+            if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out nth))
+            {
+                nth = 0;
+            }
+            else
+            {
+                name = name.Substring(0, hash);
+            }
             foreach (Transform child in t)
             {
-                if (child.gameObject.activeInHierarchy && child.gameObject.name == parts[i])
+                if (child.gameObject.activeInHierarchy && child.gameObject.name == name && --nth <= 0)
                 {
                     GameObject found = Walk(child, parts, i + 1);
-                    if (found != null)
+                    if (found != null || nth == 0)
                     {
                         return found;
                     }

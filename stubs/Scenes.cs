@@ -89,6 +89,8 @@ namespace UnityEngine.SceneManagement
 
         static void Load(int index, SceneState s)
         {
+            // Unity queues scene loads in order: a LoadScene first finishes the async loads asked for before it.
+            if (s == null) foreach (var p in pending.ToArray()) Activate(p);
             if (!builders.TryGetValue(index, out var build))
             {
                 Debug.LogError($"Scene with build index: {index} couldn't be loaded because it has not been added to the build settings.");
@@ -111,11 +113,16 @@ namespace UnityEngine.SceneManagement
             {
                 if (p.op.progress < 0.9f) { p.op.progress = Math.Min(0.9f, p.op.progress + 0.3f); continue; }
                 if (!p.op.allowSceneActivation) continue;
-                pending.Remove(p);
-                Load(p.scene.buildIndex, p.scene);
-                p.op.progress = 1f;
-                p.op.isDone = true;
+                Activate(p);
             }
+        }
+
+        static void Activate((AsyncOperation op, SceneState scene) p)
+        {
+            pending.Remove(p);
+            Load(p.scene.buildIndex, p.scene);
+            p.op.progress = 1f;
+            p.op.isDone = true;
         }
 
         internal static void KeepOnLoad(Object target)

@@ -92,7 +92,7 @@ namespace Assets.GameLogic.Base
         public Assets.UILogic.Misc.HelpMenu HelpMenu;
         public Assets.UILogic.Misc.PopUpNotification PopUpNotification;
         public Raid.Raid Raid;
-        public CombatLogic CombatLogic;
+        public CombatLogicOld CombatLogic;
         public SceenType SceenType;
         public MissionMaster MissionMaster;
         public bool mapIsLoading = true;

@@ -698,7 +698,7 @@ namespace Assets.GameLogic.Character
 
 
             }
-            if (!Manager.mapIsLoading)
+            if (!IsLoading)
             {
 
                 Manager.saveCharecter(this);

@@ -39,11 +39,6 @@ namespace Assets.GameLogic.Webservices
             get { return !hasLoaded || GetComponent<Manager>().mapIsLoading; }
         }
 
-        public void Start()
-        {
-            InvokeRepeating("initSave", 15, 15);
-        }
-
         /// <summary>
         /// reads the chosen slot, no data (fewer than 10 bytes) starts a new game
         /// </summary>

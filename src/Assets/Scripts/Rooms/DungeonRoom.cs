@@ -191,7 +191,7 @@ namespace Assets.GameLogic.Rooms.Dungeon
             if (AssignedCharacter != null && AssignedCharacter.Count > 0 && !AssignedCharacter[0].InQuestCombat && EnemysEnemy != null && gameObject.GetComponentInChildren<Character.Character>() != null)
             {
                 AssignedCharacter[0].InQuestCombat = true;
-                manager.CombatLogic.Open(AssignedCharacter,EnemysEnemy, this);
+                manager.CombatLogic.Open(AssignedCharacter[0], EnemysEnemy[0], this);
             }
             if (AssignedCharacter != null && AssignedCharacter.Count > 0 && gameObject.GetComponentInChildren<Character.Character>() != null && EventType == DEventType.HealthDrop)//if healthountain, once player in the room give a health potion and all that jazz
             {

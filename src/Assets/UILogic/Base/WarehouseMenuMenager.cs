@@ -48,6 +48,7 @@ namespace Assets.UILogic.Base
             loader.BuildContent(null, null);
             gameObject.SetActive(true);
 
+            CopperText.text = "X " + SaveManager.GameSave.Chests.Count(e => e.ChestType == Chest.chestType.copper);
             SilverText.text = "X " + SaveManager.GameSave.Chests.Count(e => e.ChestType == Chest.chestType.silver);
             GoldText.text = "X " + SaveManager.GameSave.Chests.Count(e => e.ChestType == Chest.chestType.gold);
             PlatinumText.text = "X " + SaveManager.GameSave.Chests.Count(e => e.ChestType == Chest.chestType.platinum);

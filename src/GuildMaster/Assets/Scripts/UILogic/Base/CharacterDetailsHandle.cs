@@ -105,13 +105,13 @@ namespace Assets.UILogic.Base
                     collectButtoneGameObject.SetActive(false);
                     ExploreButtonGameObject.SetActive(true);
                     ReturnButtoneGameObject.SetActive(false);
-                    if (Character1.AssignedTo.GetComponent<ITrainingRoom>() != null)
+                    if (Character1.AssignedTo != null && Character1.AssignedTo.GetComponent<ITrainingRoom>() != null)
                     {
                         var traningRoom = Character1.AssignedTo.GetComponent<ITrainingRoom>();
                         var ttt = new TimeSpan(0, 0, Character1.getBaseSkill(traningRoom.Ability)*2400 - Character1.getSkillExp(traningRoom.Ability));
                         exploringText.text = "Skill levels in " + ttt.Hours + "H:" + ttt.Minutes + "M:" + ttt.Seconds + "S";
                     }
-                    else if (Character1.AssignedTo.GetComponent<ISpellSchool>() != null)
+                    else if (Character1.AssignedTo != null && Character1.AssignedTo.GetComponent<ISpellSchool>() != null)
                     {
                         var spellTraning = Character1.AssignedTo.GetComponent<ISpellSchool>();
                         var ttt = new TimeSpan(0, 0, (StaticData.UnlockNewSpellAmount - Character1.SpellExp[spellTraning.School]));
