@@ -32,7 +32,7 @@ public class ApprenticeTests
     [Fact]
     public void RecruitmentWithAWorkerAddsANamedApprenticeUntilThePeopleLimit()
     {
-        var manager = Guild();
+        Guild();
         FirstObjective(Objective.objectiveType.Recruit);
         Drag(Apprentices()[0], "6,20");
         var room = Play.Find("6,20").GetComponent<IProductionRoom>();
