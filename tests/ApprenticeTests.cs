@@ -249,7 +249,7 @@ public class ApprenticeTests
         for (int i = 0; i < 3; i++)
         {
             var (id, tile, min, max) = rooms[i];
-            Build(id, tile);
+            Play.Build(id, tile);
             Drag(a[i], tile);
             Play.Find(tile).GetComponent<IProductionRoom>().pointsGained = 100000;
             Engine.Run(1.1f);
@@ -382,7 +382,7 @@ public class ApprenticeTests
     {
         string data = Play.NewData();
         Play.Village(data);
-        Submit("F0rums55");
+        Play.Code("F0rums55");
         Assert.Equal(2, Save.Chests.Count(ch => ch.ChestType == Chest.chestType.platinum));
         Engine.Run(1.1f);
         Assert.Equal("Promo Code Accepted", Play.Text(Pop + "Line1Text"));
@@ -391,7 +391,7 @@ public class ApprenticeTests
         Play.Find("Manager").GetComponent<SaveManager>().initSave();
 
         Play.Village(data);
-        Submit("F0rums55");
+        Play.Code("F0rums55");
         Assert.Equal(2, Save.Chests.Count);
 
         var said = new StringWriter();
@@ -399,9 +399,9 @@ public class ApprenticeTests
         Console.SetOut(said);
         try
         {
-            Submit("showsave");
+            Play.Code("showsave");
             Assert.Contains("No saved game chosen.", said.ToString());
-            Submit("deletesave");
+            Play.Code("deletesave");
         }
         finally
         {
@@ -545,23 +545,15 @@ public class ApprenticeTests
     private static Manager Guild()
     {
         var manager = Play.Village();
-        Build(1, "6,20");
-        Build(3, "7,20");
-        Build(9, "6,22");
-        Build(9, "7,22");
-        Build(2, "6,24");
+        Play.Build(1, "6,20");
+        Play.Build(3, "7,20");
+        Play.Build(9, "6,22");
+        Play.Build(9, "7,22");
+        Play.Build(2, "6,24");
         Play.Tap("MissionsButton");
         Play.Tap("CollectMissionButton");
         Assert.Equal(4, Apprentices().Length);
         return manager;
-    }
-
-    private static void Build(int id, string tile)
-    {
-        Play.Tap("MenuButton");
-        Play.Tap("BuildButton");
-        Play.Tap("Canvas/BuildPanel(Clone)/BuildList/Content/BuildRow" + id + "/BuildRoomButton");
-        Play.Tap(tile);
     }
 
     private static Character[] Apprentices()
@@ -613,13 +605,6 @@ public class ApprenticeTests
         Play.Tap("MenuButton");
         Play.Tap("CharactersButton");
         Play.Tap(Row + "1");
-    }
-
-    private static void Submit(string code)
-    {
-        Play.Tap("MenuButton");
-        Play.Find("CodeField").GetComponent<InputField>().text = code;
-        Play.Tap("SubmitCodeButton");
     }
 
     // What the apprentices say, second by second, over that many seconds.

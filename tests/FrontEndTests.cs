@@ -18,8 +18,6 @@ namespace Tests
 {
     public class FrontEndTests
     {
-        private const string Rows = "Canvas/BuildPanel(Clone)/BuildList/Content/BuildRow";
-
         [Fact]
         public void StartFadesTheMenuShowsTheLoadingTextAndLoadsTheVillageOnce()
         {
@@ -75,7 +73,7 @@ namespace Tests
             Assert.Equal(2, PlayerPrefs.GetInt("SaveSlot"));
 
             var manager = Play.Village(data);
-            Build(3, "5,5");
+            Play.Build(3, "5,5");
             Assert.Equal(3250, manager.Gold1);
             Engine.Run(15);
 
@@ -85,7 +83,7 @@ namespace Tests
             manager = Play.Village(data);
             Assert.Equal(3500, manager.Gold1);
             Assert.Equal("Dirt", Play.Find("5,5").tag);
-            Build(9, "6,5");
+            Play.Build(9, "6,5");
             Engine.Run(15);
 
             Play.Menu(data);
@@ -109,7 +107,7 @@ namespace Tests
             // Cloud: the Google Play Games stand-in is not signed in, so the slot's file is used.
             string log = Logged(() => Play.Village(data));
             Assert.Contains("Not signed in to Google Play Games, save 0 is kept on this device.", log);
-            Build(3, "5,5");
+            Play.Build(3, "5,5");
             Engine.Run(15);
             Play.Village(data);
             Assert.Equal("Pub", Play.Find("5,5").GetComponent<IRooms>().Name);
@@ -124,7 +122,7 @@ namespace Tests
             log = Logged(() => Play.Village(data));
             Assert.DoesNotContain("Google Play", log);
             Assert.Equal("Pub", Play.Find("5,5").GetComponent<IRooms>().Name);
-            Build(9, "6,5");
+            Play.Build(9, "6,5");
             Engine.Run(15);
             Play.Village(data);
             Assert.Equal("Orchard", Play.Find("6,5").GetComponent<IRooms>().Name);
@@ -272,19 +270,10 @@ namespace Tests
 
         // ---- the player's taps ----
 
-        private static void Build(int id, string tile)
-        {
-            Play.Tap("MenuButton");
-            Play.Tap("BuildButton");
-            Play.Tap(Rows + id + "/BuildRoomButton");
-            Play.Tap(tile);
-            Engine.Frame();
-        }
-
         // A Recruitment room, its hour of points set as done, then a tap on its marker.
         private static Character Apprentice()
         {
-            Build(1, "7,7");
+            Play.Build(1, "7,7");
             IProductionRoom room = Play.Find("7,7").GetComponent<IProductionRoom>();
             room.pointsGained = room.NeededPoints;
             Engine.Run(1);

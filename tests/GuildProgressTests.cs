@@ -30,11 +30,11 @@ namespace Tests
             Assert.Contains("- Build 1 Pub: 0/1", Play.Text("Canvas/MissionPanel(Clone)/TasksText"));
             Play.Tap("CloseMissionButton");
 
-            Build(3, "4,4");
-            Build(9, "5,4");
-            Build(9, "6,4");
-            Build(2, "7,4");
-            Build(1, "8,4");
+            Play.Build(3, "4,4");
+            Play.Build(9, "5,4");
+            Play.Build(9, "6,4");
+            Play.Build(2, "7,4");
+            Play.Build(1, "8,4");
             Engine.Run(1.2f); // the banner grows for a second, then shows its text
             Assert.Equal("Mission", Play.Text("Canvas/PopUpNotification/Line1Text"));
             Assert.Equal("complete!", Play.Text("Canvas/PopUpNotification/Line2Text"));
@@ -264,8 +264,8 @@ namespace Tests
         {
             string data = Play.NewData();
             var manager = Play.Village(data);
-            Build(3, "4,4");
-            Build(1, "8,4");
+            Play.Build(3, "4,4");
+            Play.Build(1, "8,4");
             manager.AddCharecter(Play.Find("8,4"), 2);
             Play.Tap("4,4");
             Play.Tap("PersonButton");
@@ -387,15 +387,6 @@ namespace Tests
         }
 
         // ---- helpers ----
-
-        // Menu, build, the room's row, then the tile: as the player builds.
-        private static void Build(int id, string tile)
-        {
-            Play.Tap("MenuButton");
-            Play.Tap("BuildButton");
-            Play.Tap("Canvas/BuildPanel(Clone)/BuildList/Content/BuildRow" + id + "/BuildRoomButton");
-            Play.Tap(tile);
-        }
 
         private static string[] SkillTitles()
         {

@@ -55,6 +55,24 @@ namespace Tests
             Engine.Frame();
         }
 
+        // The menu's build button, the room's row, then the tile to build it on.
+        public static void Build(int id, string tile)
+        {
+            Tap("MenuButton");
+            Tap("BuildButton");
+            Tap("Canvas/BuildPanel(Clone)/BuildList/Content/BuildRow" + id + "/BuildRoomButton");
+            Tap(tile);
+            Engine.Frame();
+        }
+
+        // A code typed into the menu's promo-code field, then submitted.
+        public static void Code(string code)
+        {
+            Tap("MenuButton");
+            Find("CodeField").GetComponent<UnityEngine.UI.InputField>().text = code;
+            Tap("SubmitCodeButton");
+        }
+
         public static string Text(string path)
         {
             return Find(path).GetComponent<UnityEngine.UI.Text>().text;

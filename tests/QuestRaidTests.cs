@@ -32,7 +32,7 @@ namespace Tests
             village.saveManager.initSave();
             Play.Village(data);
 
-            Code("questdebug");
+            Play.Code("questdebug");
             Assert.Equal(1, Play.Find("Canvas/CharacterPanel(Clone)/CharacterList/Content").transform.childCount);
             Play.Tap("5,5");
             Play.Tap("StartQuestButton");
@@ -391,7 +391,7 @@ namespace Tests
             var village = Play.Village(data);
             village.AddCharecter(Play.Find("7,20"), 0);
             Engine.Run(1);
-            Code("questdebug");
+            Play.Code("questdebug");
             Play.Tap(Row);
             Engine.Run(2);
             return UnityEngine.Object.FindObjectOfType<Character>();
@@ -414,13 +414,6 @@ namespace Tests
             var manager = Play.Village(data);
             Engine.Frame();
             return manager;
-        }
-
-        private static void Code(string code)
-        {
-            Play.Tap("MenuButton");
-            Play.Find("CodeField").GetComponent<InputField>().text = code;
-            Play.Tap("SubmitCodeButton");
         }
 
         private static void Slide(string path, float value)

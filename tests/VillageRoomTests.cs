@@ -52,7 +52,7 @@ namespace Tests
             Play.Tap(Rows + "3/BuildRoomButton");
             Assert.Equal(state.none, manager.State);
 
-            Build(9, "7,5");
+            Play.Build(9, "7,5");
             Assert.Equal("Orchard", Play.Find("7,5").GetComponent<IRooms>().Name);
             Assert.Equal(3000, manager.Gold1);
 
@@ -82,13 +82,13 @@ namespace Tests
         public void RoomPanelShowsNeedsWorkerThenTimeLeftThenCompleted()
         {
             Play.Village();
-            Build(3, "5,5");
+            Play.Build(3, "5,5");
             Play.Tap("5,5");
             Assert.Equal("Pub", Play.Text("RoomdatanameText"));
             Assert.Equal("0/2 - Spee", Play.Text("RoomDataAbilityText"));
             Assert.Equal("Needs Worker", Play.Text("RoomDataTimeText"));
 
-            Build(1, "7,7");
+            Play.Build(1, "7,7");
             Recruit("7,7");
             Assign("5,5");
             Play.Tap("5,5");
@@ -104,9 +104,9 @@ namespace Tests
         public void WorkedPubAndOrchardFillUpShowTheirMarkerAndATapCollects()
         {
             var manager = Play.Village();
-            Build(3, "5,5");
-            Build(9, "7,5");
-            Build(1, "7,7");
+            Play.Build(3, "5,5");
+            Play.Build(9, "7,5");
+            Play.Build(1, "7,7");
             Character worker = Recruit("7,7");
             Assign("5,5");
 
@@ -147,10 +147,10 @@ namespace Tests
             manager.Rubbish = 60;
             manager.Rats = 60;
             manager.Sickness = 60;
-            Build(8, "5,5");
-            Build(7, "7,5");
-            Build(4, "9,5");
-            Build(1, "7,7");
+            Play.Build(8, "5,5");
+            Play.Build(7, "7,5");
+            Play.Build(4, "9,5");
+            Play.Build(1, "7,7");
             foreach (string tile in new[] { "5,5", "7,5", "9,5" })
             {
                 Recruit("7,7");
@@ -174,9 +174,9 @@ namespace Tests
         {
             Play.Village();
             Guild(17, 16, 23);
-            Build(16, "5,5");
-            Build(23, "7,5");
-            Build(1, "7,7");
+            Play.Build(16, "5,5");
+            Play.Build(23, "7,5");
+            Play.Build(1, "7,7");
             Character athlete = Recruit("7,7");
             Assign("5,5");
             Character mage = Recruit("7,7");
@@ -209,8 +209,8 @@ namespace Tests
         public void BoostCompletesAWorkedRoomOncePerBoostLeft()
         {
             var manager = Play.Village();
-            Build(3, "5,5");
-            Build(1, "7,7");
+            Play.Build(3, "5,5");
+            Play.Build(1, "7,7");
             Recruit("7,7");
             Assign("5,5");
             IProductionRoom pub = Room("5,5");
@@ -242,7 +242,7 @@ namespace Tests
         {
             string data = Play.NewData();
             var manager = Play.Village(data);
-            Build(3, "5,5");
+            Play.Build(3, "5,5");
             Assert.Equal(400, Play.Find("5,5").GetComponent<IRooms>().BaseCost);
             Play.Tap("5,5");
             Play.Tap("MenuButton");
@@ -291,11 +291,11 @@ namespace Tests
             Play.Village();
             Guild(4, 6);
             int people = SaveManager.GameSave.MaxPeoples;
-            Build(2, "5,5");
+            Play.Build(2, "5,5");
             Assert.Equal(people + 8, SaveManager.GameSave.MaxPeoples);
-            Build(6, "7,5");
+            Play.Build(6, "7,5");
             Assert.Equal(30 + 15, SaveManager.GameSave.maxItems);
-            Build(9, "9,5");
+            Play.Build(9, "9,5");
             Assert.Equal(300 + 90, SaveManager.GameSave.maxFood);
 
             Play.Tap("MenuButton");
@@ -368,14 +368,6 @@ namespace Tests
         {
             Play.Tap("MenuButton");
             Play.Tap("BuildButton");
-        }
-
-        private static void Build(int id, string tile)
-        {
-            OpenBuildMenu();
-            Play.Tap(Rows + id + "/BuildRoomButton");
-            Play.Tap(tile);
-            Engine.Frame();
         }
 
         private static IProductionRoom Room(string tile)
