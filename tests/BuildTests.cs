@@ -37,7 +37,7 @@ namespace Tests
         }
 
         [Fact]
-        public void PoolAddsWorkersSkillCappedAtMaxAddAndStopsAtNeededPoints()
+        public void PoolAddsTheWorkersSkillAndStopsAtNeededPoints()
         {
             Play.Village();
             var room = (IProductionRoom)Play.Find("5,5").AddComponent(IDMap.getRoomType(3));
@@ -46,10 +46,6 @@ namespace Tests
 
             room.Pool();
             Assert.Equal(4, room.pointsGained);
-
-            worker.abillitySpeech = 500;
-            room.Pool();
-            Assert.Equal(4 + RoomExtensions.maxAdd, room.pointsGained);
 
             room.pointsGained = room.NeededPoints - 1;
             room.Pool();

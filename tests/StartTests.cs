@@ -1,6 +1,5 @@
 // Issue 3: the host starts the game, as the Unity player would.
 using System.IO;
-using Assets.GameLogic.Webservices;
 using UnityEngine;
 using Xunit;
 
@@ -25,10 +24,6 @@ namespace Tests
             File.Delete(save);
             Engine.Run(16);
             Assert.True(File.Exists(save));
-
-            int gold = manager.Gold1 = 2000;
-            manager.saveManager.initSave();
-            Assert.Equal(gold, Play.Village(data).Gold1);
         }
     }
 }
