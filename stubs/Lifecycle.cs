@@ -204,7 +204,7 @@ namespace UnityEngine
             var target = go;
             while (target != null && !target.components.Any(c => Usable(c) && (c is IPointerClickHandler || c is Button))) target = target.transform.parent?.gameObject;
             if (target == null) return;
-            var ed = new PointerEventData { position = go.transform.position, pointerCurrentRaycast = new RaycastResult { gameObject = go } };
+            var ed = new PointerEventData { position = OnScreen(go.transform.position), pointerCurrentRaycast = new RaycastResult { gameObject = go } };
             foreach (var c in target.components.ToArray())
                 if (c is IPointerClickHandler h && Usable(c)) Safe(() => h.OnPointerClick(ed));
             var b = target.GetComponent<Button>();
@@ -225,7 +225,7 @@ namespace UnityEngine
             var target = go;
             while (target != null && !target.components.Any(c => Usable(c) && (c is IBeginDragHandler || c is IDragHandler || c is IEndDragHandler))) target = target.transform.parent?.gameObject;
             if (target == null) return;
-            Vector2 from = go.transform.position, to = Object.Dead(onto) ? from : (Vector2)onto.transform.position;
+            Vector2 from = OnScreen(go.transform.position), to = Object.Dead(onto) ? from : OnScreen(onto.transform.position);
             var ed = new PointerEventData { position = from, pointerCurrentRaycast = new RaycastResult { gameObject = onto } };
             foreach (var h in Handlers<IBeginDragHandler>(target)) Safe(() => h.OnBeginDrag(ed));
             ed.dragging = true;
@@ -236,6 +236,16 @@ namespace UnityEngine
                 foreach (var h in Handlers<IDragHandler>(target)) Safe(() => h.OnDrag(ed));
             }
             foreach (var h in Handlers<IEndDragHandler>(target)) Safe(() => h.OnEndDrag(ed));
+        }
+
+        // Where a world point shows on the screen, in pixels, as Unity's pointer events give it (the inverse of ScreenToWorldPoint).
+        static Vector2 OnScreen(Vector3 p)
+        {
+            var cam = Camera.main;
+            if (cam == null) return p;
+            float unit = 2f * cam.orthographicSize / Screen.height;
+            var c = cam.transform.position;
+            return new Vector2(Screen.width / 2f + (p.x - c.x) / unit, Screen.height / 2f + (p.y - c.y) / unit);
         }
 
         // Input.GetKeyDown(key) is true during the next frame only.
