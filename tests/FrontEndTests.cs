@@ -270,16 +270,11 @@ namespace Tests
 
         // ---- the player's taps ----
 
-        // A Recruitment room, its hour of points set as done, then a tap on its marker.
+        // A Recruitment room built and worked at once: the first apprentice.
         private static Character Apprentice()
         {
             Play.Build(1, "7,7");
-            IProductionRoom room = Play.Find("7,7").GetComponent<IProductionRoom>();
-            room.pointsGained = room.NeededPoints;
-            Engine.Run(1);
-            Play.Tap("7,7");
-            Engine.Frame();
-            return Object.FindObjectsOfType<Character>().Single();
+            return Play.Recruit("7,7");
         }
 
         private static string Logged(Action act)

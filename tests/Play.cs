@@ -1,6 +1,7 @@
 // Test helper: runs the game as the host joins it, in a fresh data folder per test.
 using System;
 using System.IO;
+using System.Linq;
 using Assets.GameLogic.Base;
 using Host;
 using UnityEngine;
@@ -63,6 +64,18 @@ namespace Tests
             Tap("Canvas/BuildPanel(Clone)/BuildList/Content/BuildRow" + id + "/BuildRoomButton");
             Tap(tile);
             Engine.Frame();
+        }
+
+        // A Recruitment room's points set as done, then a tap on its marker: the new apprentice.
+        public static Assets.GameLogic.Character.Character Recruit(string recruitment)
+        {
+            var before = UnityEngine.Object.FindObjectsOfType<Assets.GameLogic.Character.Character>();
+            var room = Find(recruitment).GetComponent<Assets.GameLogic.RoomInterfaces.IProductionRoom>();
+            room.pointsGained = room.NeededPoints;
+            Engine.Run(1);
+            Tap(recruitment);
+            Engine.Frame();
+            return UnityEngine.Object.FindObjectsOfType<Assets.GameLogic.Character.Character>().Single(c => !before.Contains(c));
         }
 
         // A code typed into the menu's promo-code field, then submitted.

@@ -89,7 +89,7 @@ namespace Tests
             Assert.Equal("Needs Worker", Play.Text("RoomDataTimeText"));
 
             Play.Build(1, "7,7");
-            Recruit("7,7");
+            Play.Recruit("7,7");
             Assign("5,5");
             Play.Tap("5,5");
             Assert.Equal("1/2 - Spee", Play.Text("RoomDataAbilityText"));
@@ -107,7 +107,7 @@ namespace Tests
             Play.Build(3, "5,5");
             Play.Build(9, "7,5");
             Play.Build(1, "7,7");
-            Character worker = Recruit("7,7");
+            Character worker = Play.Recruit("7,7");
             Assign("5,5");
 
             IProductionRoom pub = Room("5,5");
@@ -126,7 +126,7 @@ namespace Tests
             Engine.Frame();
             Assert.Null(Play.Find("5,5").transform.Find("selectPub"));
 
-            Recruit("7,7");
+            Play.Recruit("7,7");
             Assign("7,5");
             IProductionRoom orchard = Room("7,5");
             orchard.pointsGained = orchard.NeededPoints;
@@ -153,7 +153,7 @@ namespace Tests
             Play.Build(1, "7,7");
             foreach (string tile in new[] { "5,5", "7,5", "9,5" })
             {
-                Recruit("7,7");
+                Play.Recruit("7,7");
                 Assign(tile);
             }
 
@@ -177,9 +177,9 @@ namespace Tests
             Play.Build(16, "5,5");
             Play.Build(23, "7,5");
             Play.Build(1, "7,7");
-            Character athlete = Recruit("7,7");
+            Character athlete = Play.Recruit("7,7");
             Assign("5,5");
-            Character mage = Recruit("7,7");
+            Character mage = Play.Recruit("7,7");
             Assign("7,5");
             Assert.Equal(Play.Find("5,5"), athlete.AssignedTo);
 
@@ -211,7 +211,7 @@ namespace Tests
             var manager = Play.Village();
             Play.Build(3, "5,5");
             Play.Build(1, "7,7");
-            Recruit("7,7");
+            Play.Recruit("7,7");
             Assign("5,5");
             IProductionRoom pub = Room("5,5");
 
@@ -376,16 +376,6 @@ namespace Tests
         }
 
         // The game's own recruiting: the Recruitment room's hour of points, set as done, then a tap on its marker.
-        private static Character Recruit(string recruitment)
-        {
-            var before = Object.FindObjectsOfType<Character>();
-            Room(recruitment).pointsGained = Room(recruitment).NeededPoints;
-            Engine.Run(1);
-            Play.Tap(recruitment);
-            Engine.Frame();
-            return Object.FindObjectsOfType<Character>().Single(c => !before.Contains(c));
-        }
-
         // The room panel's person button, then a resting apprentice's row.
         private static void Assign(string tile)
         {
