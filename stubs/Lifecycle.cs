@@ -76,14 +76,12 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time => (float)Engine.now;
         public static float deltaTime => Engine.FrameTime;
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine(message);
         public static void LogError(object message) => Console.Error.WriteLine(message);
 
         // One line: the exception type and message, and the top frame, as Unity's console shows it.

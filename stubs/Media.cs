@@ -19,7 +19,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip) { }
     }
 
     public static class AudioListener
@@ -105,12 +104,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
-        public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
-        public void SetTrigger(string name) { }
     }
 
     public class ParticleSystem : Component

@@ -45,7 +45,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void DontDestroyOnLoad(Object target) => SceneManagement.SceneManager.KeepOnLoad(target);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => Engine.FindAll(type).FirstOrDefault();
@@ -132,7 +131,6 @@ namespace UnityEngine
             return default;
         }
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         // Includes inactive children (the game relies on it).
         public T GetComponentInChildren<T>() => Tree(this, true).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(this, includeInactive).SelectMany(g => g.components).OfType<T>().ToArray();
@@ -183,7 +181,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => go == null ? default : go.GetComponent<T>();
         public Component GetComponent(Type type) => go?.GetComponent(type);
-        public T[] GetComponents<T>() => go == null ? new T[0] : go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go == null ? default : go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go == null ? new T[0] : go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go == null ? default : go.GetComponentInParent<T>();
@@ -222,7 +219,6 @@ namespace UnityEngine
         }
 
         public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         // A child by name, or a path "a/b" below this transform; inactive children count.

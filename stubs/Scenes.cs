@@ -33,7 +33,6 @@ namespace UnityEngine.SceneManagement
     {
         static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
         static readonly List<SceneState> loaded = new List<SceneState>();
-        static readonly SceneState keep = new SceneState(-1, "DontDestroyOnLoad") { loaded = true };
         static readonly List<(AsyncOperation op, SceneState scene)> pending = new List<(AsyncOperation, SceneState)>();
         internal static SceneState active;
 
@@ -42,7 +41,6 @@ namespace UnityEngine.SceneManagement
         // Driver API: the builder of scene buildIndex (run through Engine.Build when the scene loads).
         public static void Register(int buildIndex, Action build) => builders[buildIndex] = build;
 
-        public static int sceneCount => loaded.Count;
         public static Scene GetActiveScene() => new Scene(active);
         public static Scene GetSceneAt(int index)
         {
@@ -56,7 +54,7 @@ namespace UnityEngine.SceneManagement
             return true;
         }
 
-        // Destroys the loaded scenes' objects (not DontDestroyOnLoad ones, not prefab assets) and builds scene buildIndex:
+        // Destroys the loaded scenes' objects (not prefab assets) and builds scene buildIndex:
         // at once when the host or a test asks, at the end of the frame (or tap) when the game asks during one.
         public static void LoadScene(int sceneBuildIndex)
         {
@@ -97,7 +95,7 @@ namespace UnityEngine.SceneManagement
                 if (s != null) loaded.Remove(s);
                 return;
             }
-            foreach (var g in Roots(x => x != keep)) Engine.DestroyNow(g);
+            foreach (var g in Roots(x => true)) Engine.DestroyNow(g);
             s ??= new SceneState(index, "Scene" + index);
             loaded.Clear();
             loaded.Add(s);
@@ -123,15 +121,6 @@ namespace UnityEngine.SceneManagement
             Load(p.scene.buildIndex, p.scene);
             p.op.progress = 1f;
             p.op.isDone = true;
-        }
-
-        internal static void KeepOnLoad(Object target)
-        {
-            var g = target as GameObject ?? (target as Component)?.gameObject;
-            if (Object.Dead(g)) return;
-            var t = g.transform;
-            while (t.parent != null) t = t.parent;
-            t.gameObject.ownScene = keep;
         }
 
         internal static void ResetAll()
@@ -239,13 +228,9 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
         public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
-        public static void SetString(string key, string value) => Set(key, 's', value ?? "");
         public static int GetInt(string key, int defaultValue = 0) => TryGet(key, 'i', out var v) ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => TryGet(key, 'f', out var v) ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => TryGet(key, 's', out var v) ? v : defaultValue;
         public static bool HasKey(string key) { Ensure(); return prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { Ensure(); if (prefs.Remove(key)) Save(); }
-        public static void DeleteAll() { Ensure(); prefs.Clear(); Save(); }
 
         public static void Save()
         {

@@ -68,18 +68,10 @@ namespace Assets.SimpleAndroidNotifications
 {
     public enum NotificationIcon { Event }
 
-    public sealed class ScheduledNotification
-    {
-        public TimeSpan Delay; public string Title, Text; public Color Color; public int Id; public NotificationIcon Icon;
-    }
-
     public static class NotificationManager
     {
-        public static readonly List<ScheduledNotification> Scheduled = new List<ScheduledNotification>();
-
         public static int Send(TimeSpan delay, string title, string message, Color smallIconColor, int id, NotificationIcon smallIcon)
         {
-            Scheduled.Add(new ScheduledNotification { Delay = delay, Title = title, Text = message, Color = smallIconColor, Id = id, Icon = smallIcon });
             Console.Out.WriteLine($"Notification {id} in {delay}: {title}: {message}");
             return id;
         }

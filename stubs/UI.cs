@@ -13,7 +13,6 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal List<Delegate> calls = new List<Delegate>();
-        public void RemoveAllListeners() => calls.Clear();
 
         // Instantiate copies the listeners (as Unity copies an event's persistent calls), pointed at the clones
         // when they target an object of the cloned tree, directly or through a lambda's captured variables.
@@ -63,7 +62,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
         public void Invoke() { foreach (UnityAction a in calls.ToArray()) a(); }
     }
 
@@ -71,7 +69,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in calls.ToArray()) a(arg0); }
     }
 }
@@ -140,8 +137,6 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        [SerializeField] bool m_IsOn;
-        public bool isOn { get => m_IsOn; set => m_IsOn = value; }
     }
 
     public class InputField : Selectable

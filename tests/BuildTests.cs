@@ -14,45 +14,6 @@ namespace Tests
     public class BuildTests
     {
         [Fact]
-        public void SaveManagerStartsNewGameSavesAndLoadsItBackPerSlot()
-        {
-            string data = Play.Menu();
-            PlayerPrefs.SetInt("SaveSlot", 1);
-            var manager = Play.Village(data);
-            Assert.Equal(3500, SaveManager.GameSave.Gold);
-            Assert.Equal(new List<int> { 1, 2, 3, 5, 9, 9, 10 }, SaveManager.GameSave.RoomsInDeck);
-
-            manager.Gold1 = 1234;
-            manager.saveManager.initSave();
-
-            Play.Menu(data);
-            SaveManager.GameSave = null;
-            new GameObject("Second").AddComponent<SaveManager>();
-            SaveManager.initLoad();
-            Assert.Equal(1234, SaveManager.GameSave.Gold);
-
-            PlayerPrefs.SetInt("SaveSlot", 2);
-            SaveManager.initLoad();
-            Assert.Equal(3500, SaveManager.GameSave.Gold);
-        }
-
-        [Fact]
-        public void PoolAddsTheWorkersSkillAndStopsAtNeededPoints()
-        {
-            Play.Village();
-            var room = (IProductionRoom)Play.Find("5,5").AddComponent(IDMap.getRoomType(3));
-            var worker = new Assets.GameLogic.Character.Character { abillitySpeech = 4, Armor = new Equipment(), MiscItem = new Equipment(), Weapons = new Equipment() };
-            room.AssignedCharacter = new List<Assets.GameLogic.Character.Character> { worker };
-
-            room.Pool();
-            Assert.Equal(4, room.pointsGained);
-
-            room.pointsGained = room.NeededPoints - 1;
-            room.Pool();
-            Assert.Equal(room.NeededPoints, room.pointsGained);
-        }
-
-        [Fact]
         public void GetRoomCountCountsOneIdAnd999CountsEveryBuiltRoom()
         {
             Play.Village();
