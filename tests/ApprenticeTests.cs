@@ -80,7 +80,7 @@ namespace Tests
             Drag(a[2], "7,20");
             var pub = Play.Find("7,20").GetComponent<IRooms>();
             Assert.Equal(new[] { a[0], a[2] }, pub.AssignedCharacter.OrderBy(c => -c.abillitySpeech).ToArray());
-            Assert.Null(a[1].AssignedTo);
+            Assert.Equal(string.Empty, Saved(a[1]).assignedRoom);
             Assert.True(a[1].Wandering);
 
             // Dropped on Dirt: unassigned, wandering.

@@ -208,6 +208,8 @@ namespace Tests
             Assert.True(Popup("Raid!", 2));
             Assert.Equal("6 incoming enemy", Play.Text("Line2Text"));
 
+            // One kill short of the level: the kill's experience lights the level-up icon and is saved.
+            worker.currentEXP = 400 * worker.level;
             int exp = worker.currentEXP;
             int health = worker.health;
             for (int i = 0; i < 1200 && SaveManager.GameSave.objectives[0].QuantityEarned == 0; i++)
@@ -216,6 +218,8 @@ namespace Tests
             }
             Assert.True(worker.health < health);
             Assert.Equal(exp + 20, worker.currentEXP);
+            Assert.True(worker.LevelupGameObject.activeSelf);
+            Assert.Equal(exp + 20, SaveManager.GameSave.Charecters.Single(c => c.ID == worker.ID).currentEXP);
             Assert.Equal(1, SaveManager.GameSave.objectives[0].QuantityEarned);
             Assert.Equal("Raid breaker : 1 / 30", Play.Text("Canvas/ObjectiveOverlay/Panel/MessageText"));
         }

@@ -535,7 +535,7 @@ namespace Assets.GameLogic.Enemy
                             enemy.health -= character.Attack();
                             if (enemy.health <= 0)
                             {
-                                character.currentEXP += enemy.expForKill;
+                                character.addEXP(enemy.expForKill);
                                 enemy.IsDead = true;
                             }
                         }

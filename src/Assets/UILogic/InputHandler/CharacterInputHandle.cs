@@ -282,6 +282,7 @@ namespace Assets.UILogic.InputHandler
                             removeMembre.AssignedTo = null;
                             removeMembre.Wandering = true;
                             removeMembre.isMoveing = true;
+                            manager.saveCharecter(removeMembre);
                         }
                         else
                         {

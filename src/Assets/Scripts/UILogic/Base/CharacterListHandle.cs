@@ -412,6 +412,7 @@ namespace Assets.UILogic.Base
                             charRemove.AssignedTo = null;
                             charRemove.Wandering = true;
                             charRemove.isMoveing = true;
+                            Manager.saveCharecter(charRemove);
                         }
                         else
                         {
