@@ -40,7 +40,7 @@ namespace Host
             });
 
             // The three save slots; each button's label is its SaveSelectButton's LableText.
-            for (int slot = 1; slot <= 3; slot++)
+            for (int slot = 0; slot < 3; slot++)
             {
                 Button b = Ui.Button("SaveSlot" + slot, canvas);
                 var select = b.gameObject.AddComponent<SaveSelectButton>();

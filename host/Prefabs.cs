@@ -9,6 +9,8 @@ using System.Globalization;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Assets.GameLogic.Base;
 using Assets.GameLogic.Character;
@@ -26,7 +28,7 @@ namespace Host
     // the Button (Slider, InputField) must be on the object first. Several on one object run in
     // the order they were added. The method is found by name (private ones too) and takes
     // nothing, Arg (HasArg: converted to the parameter's type, bool is Arg != 0), the control's
-    // value, or its parameter's default (e.g. IAP.Fulfill(null)).
+    // value, or its parameter's default.
     public class ClickCall : MonoBehaviour
     {
         public Component Target;
@@ -590,9 +592,9 @@ namespace Host
             return go;
         }
 
-        // IAP_Panel: the shop. Each buy button is a purchase attempt; no store in the scripts pays,
-        // so it reaches IAP.Fulfill with no product, which grants nothing. CrateGot removes the
-        // crate offer once the crate is owned.
+        // IAP_Panel: the shop. Each buy button is Unity IAP's codeless IAPButton for its product; a paid
+        // purchase reaches IAP.Fulfill, as the editor wires it. The store stand-in answers unpaid, so
+        // nothing is granted. CrateGot removes the crate offer once the crate is owned.
         private static GameObject IapPanel()
         {
             GameObject root = Panel("IAP_Panel", false);
@@ -601,12 +603,21 @@ namespace Host
             string[] products = { "5c3s2g", "5s3g1p", "5g5p", "10g", "10p", "25g", "25p", "50g", "50p", "75g", "75p", "100g", "100p", "150g125p" };
             foreach (string p in products)
             {
-                Btn("Buy" + p, root, iap, "Fulfill");
+                Buy("Buy" + p, root, iap, p);
             }
-            Button crate = Btn("BuyCrate", root, iap, "Fulfill", null, "Unlimited storage crate");
+            Button crate = Buy("BuyCrate", root, iap, "crate", "Unlimited storage crate");
             AddGame(crate.gameObject, "Assets.GameLogic.Webservices.CrateGot");
             Close(root, root, "CloseShopButton");
             return root;
+        }
+
+        private static Button Buy(string name, GameObject parent, Component iap, string product, string label = null)
+        {
+            Button b = Ui.Button(name, parent, null, label);
+            var store = b.gameObject.AddComponent<IAPButton>();
+            store.productId = "com.example.guildsofeleridan." + product;
+            store.onPurchaseComplete.AddListener((UnityAction<Product>)Delegate.CreateDelegate(typeof(UnityAction<Product>), iap, "Fulfill"));
+            return b;
         }
 
         // ---- scene-level prefabs (Get) ----

@@ -103,9 +103,10 @@ namespace Host
                     });
                     break;
                 case "pinch":
-                    // Two fingers moving apart by PIXELS (zoom in) or together (negative), for one frame.
+                    // Two fingers moving apart by PIXELS (zoom in) or together (negative), for one frame;
+                    // they start 1000 pixels further apart than they move, so that they never cross.
                     float apart = float.Parse(Arg(a, 1), CultureInfo.InvariantCulture);
-                    Input.touches = new[] { new Touch(), new Touch { position = new Vector2(1000f + apart, 0f), deltaPosition = new Vector2(apart, 0f) } };
+                    Input.touches = new[] { new Touch(), new Touch { position = new Vector2(1000f + Math.Abs(apart) + apart, 0f), deltaPosition = new Vector2(apart, 0f) } };
                     Engine.Frame();
                     Input.touches = new Touch[0];
                     break;

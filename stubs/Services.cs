@@ -1,9 +1,12 @@
 // Stand-in for the outside services: GooglePlayGames (never signed in), UnityEngine.Social, UnityEngine.SocialPlatforms,
-// UnityEngine.Advertisements, Assets.SimpleAndroidNotifications (records what it would schedule), UnityEngine.Purchasing's Product,
+// UnityEngine.Advertisements, Assets.SimpleAndroidNotifications (prints what it would schedule), UnityEngine.Purchasing's Product
+// and codeless IAPButton (there is no store: a purchase answers unpaid),
 // and SpriteSkinRPC (the character art's sprite-sheet swapper, a plain holder).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 namespace GooglePlayGames.BasicApi
 {
@@ -61,6 +64,29 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition { get; }
         public Product(string id) { definition = new ProductDefinition(id); }
+    }
+
+    // Unity IAP's codeless button: its tap asks the store for productId. There is no store here, so it answers
+    // unpaid and onPurchaseFailed runs; only a test's own call sets Paid, which runs onPurchaseComplete instead.
+    public class IAPButton : MonoBehaviour
+    {
+        [Serializable] public class OnPurchaseCompletedEvent : UnityEvent<Product> { }
+        [Serializable] public class OnPurchaseFailedEvent : UnityEvent<Product> { }
+
+        public static bool Paid;
+        public string productId;
+        public OnPurchaseCompletedEvent onPurchaseComplete = new OnPurchaseCompletedEvent();
+        public OnPurchaseFailedEvent onPurchaseFailed = new OnPurchaseFailedEvent();
+
+        void Start() => GetComponent<Button>().onClick.AddListener(PurchaseProduct);
+
+        void PurchaseProduct()
+        {
+            var product = new Product(productId);
+            if (Paid) { onPurchaseComplete.Invoke(product); return; }
+            Debug.Log($"The store answered unpaid: {productId}");
+            onPurchaseFailed.Invoke(product);
+        }
     }
 }
 

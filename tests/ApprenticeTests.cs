@@ -415,7 +415,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AStorePurchaseIsUnpaidButAFulfilledProductGivesItsChests()
+        public void AStorePurchaseIsUnpaidUnlessTheStorePaysThenGivesItsChests()
         {
             Play.Village();
             Play.Tap("MenuButton");
@@ -425,12 +425,18 @@ namespace Tests
             Assert.Empty(Save.Chests);
             Assert.Equal(30, Save.maxItems);
 
-            Component iap = Play.Find("Canvas/IAP_Panel(Clone)").GetComponent(typeof(Manager).Assembly.GetType("Assets.GameLogic.Webservices.IAP"));
-            Action<string> fulfill = id => iap.GetType().GetMethod("Fulfill").Invoke(iap, new object[] { new UnityEngine.Purchasing.Product(id) });
-            fulfill("com.example.guildsofeleridan.10p");
-            Assert.Equal(8, Save.Chests.Count(ch => ch.ChestType == Chest.chestType.platinum));
-            Assert.StartsWith("Thank you!", Play.Text(Help));
-            fulfill("com.example.guildsofeleridan.crate");
+            UnityEngine.Purchasing.IAPButton.Paid = true;
+            try
+            {
+                Play.Tap("Buy10p");
+                Assert.Equal(8, Save.Chests.Count(ch => ch.ChestType == Chest.chestType.platinum));
+                Assert.StartsWith("Thank you!", Play.Text(Help));
+                Play.Tap("BuyCrate");
+            }
+            finally
+            {
+                UnityEngine.Purchasing.IAPButton.Paid = false;
+            }
             Engine.Frame();
             Assert.Null(Setup.Find("BuyCrate"));
             OpenWarehouse();

@@ -64,12 +64,13 @@ namespace Tests
         }
 
         [Fact]
-        public void SlotTwoIsSelectedAndItsGameIsApartFromSlotOne()
+        public void SlotTwoIsSelectedAndItsGameIsApartFromTheFirstGameInSlotZero()
         {
             string data = Play.Menu();
+            Assert.Equal("Save 0 (selected)", Play.Text("Canvas/SaveSlot0/Text"));
             Play.Tap("SaveSlot2");
             Assert.Equal("Save 2 (selected)", Play.Text("Canvas/SaveSlot2/Text"));
-            Assert.Equal("Save 1", Play.Text("Canvas/SaveSlot1/Text"));
+            Assert.Equal("Save 0", Play.Text("Canvas/SaveSlot0/Text"));
             Assert.Equal(2, PlayerPrefs.GetInt("SaveSlot"));
 
             var manager = Play.Village(data);
@@ -79,7 +80,7 @@ namespace Tests
 
             Play.Menu(data);
             Assert.Equal("Save 2 (selected)", Play.Text("Canvas/SaveSlot2/Text"));
-            Play.Tap("SaveSlot1");
+            Play.Tap("SaveSlot0");
             manager = Play.Village(data);
             Assert.Equal(3500, manager.Gold1);
             Assert.Equal("Dirt", Play.Find("5,5").tag);
@@ -91,7 +92,7 @@ namespace Tests
             manager = Play.Village(data);
             Assert.Equal("Pub", Play.Find("5,5").GetComponent<IRooms>().Name);
             Assert.Equal("Dirt", Play.Find("6,5").tag);
-            Assert.True(File.Exists(Path.Combine(data, "save1.dat")));
+            Assert.True(File.Exists(Path.Combine(data, "save0.dat")));
             Assert.True(File.Exists(Path.Combine(data, "save2.dat")));
         }
 
@@ -192,7 +193,7 @@ namespace Tests
             Engine.Press(KeyCode.Escape);
             Engine.Run(0.1f);
             Assert.Null(GameObject.Find("Manager"));
-            Assert.Equal("Save 1", Play.Text("Canvas/SaveSlot1/Text"));
+            Assert.Equal("Save 0 (selected)", Play.Text("Canvas/SaveSlot0/Text"));
             Play.Find("StartButton");
         }
 
