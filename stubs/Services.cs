@@ -70,13 +70,10 @@ namespace UnityEngine.Purchasing
     // unpaid and onPurchaseFailed runs; only a test's own call sets Paid, which runs onPurchaseComplete instead.
     public class IAPButton : MonoBehaviour
     {
-        [Serializable] public class OnPurchaseCompletedEvent : UnityEvent<Product> { }
-        [Serializable] public class OnPurchaseFailedEvent : UnityEvent<Product> { }
-
         public static bool Paid;
         public string productId;
-        public OnPurchaseCompletedEvent onPurchaseComplete = new OnPurchaseCompletedEvent();
-        public OnPurchaseFailedEvent onPurchaseFailed = new OnPurchaseFailedEvent();
+        public UnityEvent<Product> onPurchaseComplete = new UnityEvent<Product>();
+        public UnityEvent<Product> onPurchaseFailed = new UnityEvent<Product>();
 
         void Start() => GetComponent<Button>().onClick.AddListener(PurchaseProduct);
 
