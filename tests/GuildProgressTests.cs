@@ -159,6 +159,13 @@ namespace Tests
             Assert.Equal(0, fresh.QuantityEarned);
             Assert.Contains(list, t => t.ID == fresh.ID);
             Assert.DoesNotContain(list, t => ReferenceEquals(t, fresh));
+            // Each replacement is of a type that is not active, nor the one just completed.
+            for (int i = 0; i < 5; i++)
+            {
+                done = SaveManager.GameSave.objectives[0];
+                GameEvents.eventTrigered(done.ObjectiveType, done.Quantity, manager);
+                Assert.Equal(4, SaveManager.GameSave.objectives.Select(o => o.ObjectiveType).Append(done.ObjectiveType).Distinct().Count());
+            }
         }
 
         [Fact]

@@ -269,6 +269,7 @@ namespace Tests
         public void WhenNoEnemyIsLeftTheRaidPaysItsRewardAndSetsTheNextRaid()
         {
             Manager manager = Raided(Play.NewData());
+            UnityEngine.Object.FindObjectOfType<Character>().health = 1000; // no blow fells it, which would cost 10 gold
             int gold = manager.Gold1;
             for (int i = 0; i < 120 && UnityEngine.Object.FindObjectsOfType<Enemy>().Length > 0; i++)
             {
@@ -286,6 +287,24 @@ namespace Tests
         }
 
         // ---- the rules the jobs rest on ----
+
+        [Fact]
+        public void TheBlowThatKillsEndsTheFightSoOnlyThatApprenticeGainsTheKill()
+        {
+            Raided(Play.NewData(), 2);
+            var workers = UnityEngine.Object.FindObjectsOfType<Character>();
+            Assert.Equal(2, Play.Find("7,8").GetComponent<Assets.GameLogic.RoomInterfaces.IRooms>().AssignedCharacter.Count);
+            int exp = workers.Sum(w => w.currentEXP);
+            foreach (Enemy e in UnityEngine.Object.FindObjectsOfType<Enemy>())
+            {
+                e.health = 1;
+            }
+            for (int i = 0; i < 1200 && SaveManager.GameSave.objectives[0].QuantityEarned == 0; i++)
+            {
+                Engine.Frame();
+            }
+            Assert.Equal(exp + 20 * SaveManager.GameSave.objectives[0].QuantityEarned, workers.Sum(w => w.currentEXP));
+        }
 
         [Fact]
         public void ADragOntoAFarTileMovesTowardItByOneNeighbour()
@@ -402,14 +421,19 @@ namespace Tests
         }
 
         // A village that is due a raid (mission 6, NextRaid passed) with one Pub at 7,8 near where the
-        // raiders appear, its apprentice working there, and the Kills objective "Raid breaker" in slot 0.
-        private static Manager Raided(string data)
+        // raiders appear, its apprentices working there, and the Kills objective "Raid breaker" in slot 0.
+        private static Manager Raided(string data, int workers = 1)
         {
             var village = Play.Village(data);
-            village.AddCharecter(Play.Find("7,20"), 0);
-            charecterData worker = SaveManager.GameSave.Charecters[0];
-            worker.isWandering = false;
-            worker.assignedRoom = "7,8";
+            for (int i = 0; i < workers; i++)
+            {
+                village.AddCharecter(Play.Find("7,20"), 0);
+            }
+            foreach (charecterData worker in SaveManager.GameSave.Charecters)
+            {
+                worker.isWandering = false;
+                worker.assignedRoom = "7,8";
+            }
             SaveManager.GameSave.Rooms[7, 8] = 3;
             SaveManager.GameSave.CurrentMission = 6;
             SaveManager.GameSave.NextRaid = DateTime.Now.AddMinutes(-1);

@@ -60,7 +60,10 @@ namespace Assets.GameLogic.Raid
             //has to be mission 6 or above to have the raid system unlocked
             if (SaveManager.GameSave.CurrentMission >= 6)
             {
-                ItemsToHide[1].SetActive(true);
+                if (!GameObject.FindGameObjectWithTag("Enemy"))
+                {
+                    ItemsToHide[1].SetActive(true);
+                }
             
 
             //set up danger gameobject if needed to setup and runs one time then again once the raid is compleated, just to check

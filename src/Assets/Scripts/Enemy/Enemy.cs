@@ -235,7 +235,7 @@ namespace Assets.GameLogic.Enemy
 
                 if (enemy.lastplace == enemy.gameObject.transform.position)
                 {
-                    if (enemy.InCombat || enemy.combatRounds < roundsOfCombat)
+                    if (enemy.InCombat && enemy.combatRounds < roundsOfCombat)
                     {
                         enemy.anim.SetInteger("walkDir", 6);
                     }
@@ -315,18 +315,18 @@ namespace Assets.GameLogic.Enemy
                         {
                             // Col 1
 
-                            GameObject.Find(x - 1 + "," + (y - 1)).tag != "Background"
+                            GameObject.Find(x - 1 + "," + (y - 1))?.tag != "Background"
                                 ? GameObject.Find(x - 1 + "," + (y - 1))
                                 : null,
-                            GameObject.Find(x - 1 + "," + (y + 1)).tag != "Background"
+                            GameObject.Find(x - 1 + "," + (y + 1))?.tag != "Background"
                                 ? GameObject.Find(x - 1 + "," + (y + 1))
                                 : null,
                             // Mid
-                            GameObject.Find(x + "," + (y + 1)).tag != "Background"
+                            GameObject.Find(x + "," + (y + 1))?.tag != "Background"
                                 ? GameObject.Find(x + "," + (y + 1))
                                 : null,
 
-                            GameObject.Find(x + "," + (y - 1)).tag != "Background"
+                            GameObject.Find(x + "," + (y - 1))?.tag != "Background"
                                 ? GameObject.Find(x + "," + (y - 1))
                                 : null,
                         };
@@ -337,18 +337,18 @@ namespace Assets.GameLogic.Enemy
                         {
                             // Col 1
 
-                            GameObject.Find(x + 1 + "," + (y - 1)).tag != "Background"
+                            GameObject.Find(x + 1 + "," + (y - 1))?.tag != "Background"
                                 ? GameObject.Find(x + 1 + "," + (y - 1))
                                 : null,
-                            GameObject.Find(x + 1 + "," + (y + 1)).tag != "Background"
+                            GameObject.Find(x + 1 + "," + (y + 1))?.tag != "Background"
                                 ? GameObject.Find(x + 1 + "," + (y + 1))
                                 : null,
                             // Mid
-                            GameObject.Find(x + "," + (y + 1)).tag != "Background"
+                            GameObject.Find(x + "," + (y + 1))?.tag != "Background"
                                 ? GameObject.Find(x + "," + (y + 1))
                                 : null,
 
-                            GameObject.Find(x + "," + (y - 1)).tag != "Background"
+                            GameObject.Find(x + "," + (y - 1))?.tag != "Background"
                                 ? GameObject.Find(x + "," + (y - 1))
                                 : null,
                         };
@@ -362,7 +362,7 @@ namespace Assets.GameLogic.Enemy
                         if (pathToMove[rand] != null)
                             enemy.MoveTo = pathToMove[rand].transform.Find("PathPointCenter " + pathToMove[rand].name)
                                 .gameObject;
-                    } while (pathToMove[rand] == null);
+                    } while (pathToMove[rand] == null && System.Array.Exists(pathToMove, p => p != null));
                 }
                 else if (Vector2.Distance(
                              new Vector2(enemy.MoveTo.transform.position.x, enemy.MoveTo.transform.position.y),
@@ -476,11 +476,6 @@ namespace Assets.GameLogic.Enemy
 
             if (enemy.CurrentSpace.GetComponentInParent<RoomInterfaces.IRooms>().AssignedEnemys.Contains(enemy))
             {
-                enemy.CurrentSpace.GetComponentInParent<RoomInterfaces.IRooms>().AssignedEnemys.Remove(enemy);
-            }
-
-            if (enemy.CurrentSpace.GetComponentInParent<RoomInterfaces.IRooms>().AssignedEnemys.Contains(enemy))
-            {
                 foreach (var character in enemy.CurrentSpace.GetComponentInParent<RoomInterfaces.IRooms>()
                     .AssignedCharacter)
                 {
@@ -490,6 +485,11 @@ namespace Assets.GameLogic.Enemy
                         character.health = (int)(0.1f * character.maxHealth);
                     }
                 }
+            }
+
+            if (enemy.CurrentSpace.GetComponentInParent<RoomInterfaces.IRooms>().AssignedEnemys.Contains(enemy))
+            {
+                enemy.CurrentSpace.GetComponentInParent<RoomInterfaces.IRooms>().AssignedEnemys.Remove(enemy);
             }
 
             GameEvents.eventTrigered(Objective.objectiveType.Kills, 1,
@@ -537,6 +537,7 @@ namespace Assets.GameLogic.Enemy
                             {
                                 character.addEXP(enemy.expForKill);
                                 enemy.IsDead = true;
+                                break;
                             }
                         }
 

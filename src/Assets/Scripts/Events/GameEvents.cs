@@ -21,7 +21,7 @@ namespace Assets.GameLogic.Events
                     {
                         objectives[i].QuantityEarned = 0;
                         manager.rewardAchived(objectives[i].RewardType, objectives[i].RewardQuantity);
-                        objectives[i] = StaticData.ListOfObjectives.Where(e => objectives.Any(x => x.ObjectiveType != e.ObjectiveType)).ToList()[UnityEngine.Random.Range(0, StaticData.ListOfObjectives.Where(e => objectives.Any(x => x.ObjectiveType != e.ObjectiveType)).ToList().Count)].DeepCopy();
+                        objectives[i] = StaticData.ListOfObjectives.Where(e => objectives.All(x => x.ObjectiveType != e.ObjectiveType)).ToList()[UnityEngine.Random.Range(0, StaticData.ListOfObjectives.Where(e => objectives.All(x => x.ObjectiveType != e.ObjectiveType)).ToList().Count)].DeepCopy();
                         manager.Renown += 500;
                         SaveManager.GameSave.objectives = objectives;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Assets.GameLogic.Base
 {
-    internal class Select : MonoBehaviour
+    internal class Select : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
     {
         public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)
         {
