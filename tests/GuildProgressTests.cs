@@ -386,6 +386,14 @@ namespace Tests
             Assert.NotSame(other, SaveManager.GameSave.objectives[0]);
         }
 
+        [Fact]
+        public void ASaveSlotMakesOnlyTheSavesOwnTypes()
+        {
+            var other = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(other, new System.Collections.ArrayList { 1, "gold" });
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => new GameSave().ToObject(other.ToArray()));
+        }
+
         // ---- helpers ----
 
         private static string[] SkillTitles()

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Assets.GameLogic.Base;
 using Assets.GameLogic.Character;
@@ -162,12 +163,44 @@ namespace Assets.GameLogic.Webservices
                 return temp;
             }
             var ms = new MemoryStream();
-            var bf = new BinaryFormatter();
+            var bf = new BinaryFormatter { Binder = new SaveBinder() };
             ms.Write(bytes, 0, bytes.Length);
             ms.Seek(0, SeekOrigin.Begin);
             object save = bf.Deserialize(ms);
 
             return save;
+        }
+
+        /// <summary>
+        /// lets the save's bytes make only the game's own types and the plain framework types a save holds
+        /// </summary>
+        private sealed class SaveBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !isSaveType(type))
+                {
+                    throw new SerializationException("Not a save type: " + typeName);
+                }
+                return type;
+            }
+
+            private static bool isSaveType(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return isSaveType(type.GetElementType());
+                }
+                if (type.IsGenericType)
+                {
+                    var generic = type.GetGenericTypeDefinition();
+                    return (generic == typeof(List<>) || generic == typeof(Dictionary<,>) || generic == typeof(KeyValuePair<,>)
+                        || generic == typeof(List<>).Assembly.GetType("System.Collections.Generic.EnumEqualityComparer`1")) //a Dictionary's comparer for an enum key
+                        && type.GetGenericArguments().All(isSaveType);
+                }
+                return type.IsPrimitive || type == typeof(string) || type == typeof(DateTime) || type == typeof(Guid) || type.Assembly == typeof(GameSave).Assembly;
+            }
         }
     }
 
