@@ -484,6 +484,42 @@ namespace Tests
         }
 
         [Fact]
+        public void WithoutALevelIconTheLevelIsTakenAtOnceAndWithoutAMoveTargetTheApprenticeIsSavedWhereItStands()
+        {
+            Guild();
+            var c = Apprentices()[0];
+            c.LevelupGameObject = null;
+            c.addEXP(1);
+            Assert.Equal(1, c.level);
+            Assert.Equal(1, Saved(c).level);
+
+            c.MoveTo = null;
+            Assert.Equal(c.CurrentSpace.name, Manager.characterToData(c).startRoom);
+        }
+
+        [Fact]
+        public void AWandererWhereNoTileLeadsOnStandsStill()
+        {
+            var manager = Play.Village();
+            manager.AddCharecter(Play.Find("2,2"), 0); // the map's corner: two neighbours missing, two Background
+            var c = Apprentices().Single();
+            c.isMoveing = true; // walking, as a loaded apprentice does
+            TextWriter was = Console.Error;
+            var log = new StringWriter();
+            Console.SetError(log);
+            try
+            {
+                Engine.Run(5);
+            }
+            finally
+            {
+                Console.SetError(was);
+            }
+            Assert.Equal("", log.ToString());
+            Assert.Equal("PathPointCenter 2,2", c.MoveTo.name);
+        }
+
+        [Fact]
         public void SwappingEquipmentTradesSlotsWithTheWarehouse()
         {
             Guild();

@@ -725,7 +725,7 @@ namespace Assets.GameLogic.Base
                 abillityStrengthExp = character.abillityStrengthExp,
                 isWandering = character.Wandering,
                 assignedRoom = character.AssignedTo == null ? string.Empty : character.AssignedTo.name,
-                startRoom = character.CurrentSpace == null ? "PathPointCenter 10,20" : character.MoveTo.name
+                startRoom = character.CurrentSpace == null ? "PathPointCenter 10,20" : character.MoveTo == null ? character.CurrentSpace.name : character.MoveTo.name
             };
         }
 

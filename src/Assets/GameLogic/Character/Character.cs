@@ -241,20 +241,20 @@ namespace Assets.GameLogic.Character
                     {
                         findNextTile = new GameObject[4];
 
-                        findNextTile[0] = GameObject.Find((row - 1) + "," + (col - 1)).tag == "Background" ? null : GameObject.Find((row - 1) + "," + (col - 1));
-                        findNextTile[1] = GameObject.Find((row - 1) + "," + (col + 1)).tag == "Background" ? null : GameObject.Find((row - 1) + "," + (col + 1));
-                        findNextTile[2] = GameObject.Find(row + "," + (col + 1)).tag == "Background" ? null : GameObject.Find(row + "," + (col + 1));
-                        findNextTile[3] = GameObject.Find(row + "," + (col - 1)).tag == "Background" ? null : GameObject.Find(row + "," + (col - 1));
+                        findNextTile[0] = GameObject.Find((row - 1) + "," + (col - 1))?.tag == "Background" ? null : GameObject.Find((row - 1) + "," + (col - 1));
+                        findNextTile[1] = GameObject.Find((row - 1) + "," + (col + 1))?.tag == "Background" ? null : GameObject.Find((row - 1) + "," + (col + 1));
+                        findNextTile[2] = GameObject.Find(row + "," + (col + 1))?.tag == "Background" ? null : GameObject.Find(row + "," + (col + 1));
+                        findNextTile[3] = GameObject.Find(row + "," + (col - 1))?.tag == "Background" ? null : GameObject.Find(row + "," + (col - 1));
 
                     }
                     else
                     {
                         findNextTile = new GameObject[4];
 
-                        findNextTile[0] = GameObject.Find((row + 1) + "," + (col - 1)).tag == "Background" ? null : GameObject.Find((row + 1) + "," + (col - 1));
-                        findNextTile[1] = GameObject.Find((row + 1) + "," + (col + 1)).tag == "Background" ? null : GameObject.Find((row + 1) + "," + (col + 1));
-                        findNextTile[2] = GameObject.Find(row + "," + (col + 1)).tag == "Background" ? null : GameObject.Find(row + "," + (col + 1));
-                        findNextTile[3] = GameObject.Find(row + "," + (col - 1)).tag == "Background" ? null : GameObject.Find(row + "," + (col - 1));
+                        findNextTile[0] = GameObject.Find((row + 1) + "," + (col - 1))?.tag == "Background" ? null : GameObject.Find((row + 1) + "," + (col - 1));
+                        findNextTile[1] = GameObject.Find((row + 1) + "," + (col + 1))?.tag == "Background" ? null : GameObject.Find((row + 1) + "," + (col + 1));
+                        findNextTile[2] = GameObject.Find(row + "," + (col + 1))?.tag == "Background" ? null : GameObject.Find(row + "," + (col + 1));
+                        findNextTile[3] = GameObject.Find(row + "," + (col - 1))?.tag == "Background" ? null : GameObject.Find(row + "," + (col - 1));
 
                     }
 
@@ -268,7 +268,7 @@ namespace Assets.GameLogic.Character
                             MoveTo = findNextTile[findValidNewTile].transform.Find("PathPointCenter " + findNextTile[findValidNewTile].name).gameObject;
 
                         }
-                    } while (findNextTile[findValidNewTile] == null);
+                    } while (findNextTile[findValidNewTile] == null && findNextTile.Any(t => t != null));
                 }
                 else if (Vector2.Distance(new Vector2(MoveTo.transform.position.x, MoveTo.transform.position.y),
                     new Vector2(this.gameObject.transform.position.x, this.gameObject.transform.position.y)) < 0.1f
@@ -533,7 +533,8 @@ namespace Assets.GameLogic.Character
                 img.transform.localPosition = new Vector3(0, 1);
                 level++;
 
-                LevelupGameObject.SetActive(false);
+                if (LevelupGameObject != null)
+                    LevelupGameObject.SetActive(false);
                 currentEXP = 0;
                 health = maxHealth;
                 Manager.saveCharecter(this);
@@ -557,7 +558,7 @@ namespace Assets.GameLogic.Character
             foreach (var item in SpellExp)
             {
 
-                if (item.Value >= StaticData.UnlockNewSpellAmount)
+                if (item.Value >= StaticData.UnlockNewSpellAmount && LevelupGameObject != null)
                 {
                     LevelupGameObject.SetActive(false);
                 }
@@ -626,8 +627,8 @@ namespace Assets.GameLogic.Character
                     if (b)
                     {
                         var g = Instantiate(BaseArmorGameObject, gameObject.transform, false);
-                        g.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(equipment.ImagePath + "\\" + equipment.ID);
-                        g.GetComponent<SpriteSkinRPC>().newSprite = Resources.Load<Texture2D>(equipment.ImagePath + "\\" + equipment.ID);
+                        g.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(equipment.ImagePath + "/" + equipment.ID);
+                        g.GetComponent<SpriteSkinRPC>().newSprite = Resources.Load<Texture2D>(equipment.ImagePath + "/" + equipment.ID);
                         g.GetComponent<SpriteSkinRPC>().folderPath = equipment.ImagePath + "/";
 
                         ArmorGameObject = g;
@@ -643,8 +644,8 @@ namespace Assets.GameLogic.Character
                     if (b)
                     {
                         var g = Instantiate(BaseWeaponGameObject, gameObject.transform, false);
-                        g.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(equipment.ImagePath + "\\" + equipment.ID);
-                        g.GetComponent<SpriteSkinRPC>().newSprite = Resources.Load<Texture2D>(equipment.ImagePath + "\\" + equipment.ID);
+                        g.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(equipment.ImagePath + "/" + equipment.ID);
+                        g.GetComponent<SpriteSkinRPC>().newSprite = Resources.Load<Texture2D>(equipment.ImagePath + "/" + equipment.ID);
                         g.GetComponent<SpriteSkinRPC>().folderPath = equipment.ImagePath + "/";
 
                         WeaponGameObject = g;
