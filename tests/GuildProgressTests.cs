@@ -387,6 +387,22 @@ namespace Tests
         }
 
         [Fact]
+        public void AnUnfinishedMissionIsNotCollectedAndAnEmptyExploringSlotCountsNoEquipment()
+        {
+            var manager = Play.Village();
+            Play.Tap("MissionsButton");
+            int gold = manager.Gold1;
+            manager.MissionMaster.collect();
+            Assert.Equal(0, SaveManager.GameSave.CurrentMission);
+            Assert.Equal(gold, manager.Gold1);
+            Assert.Equal("Mission 1 - Humble Beginnings ", Play.Text("Canvas/MissionPanel(Clone)/NameText"));
+
+            SaveManager.GameSave.CharectersExploring.Add(null);
+            SaveManager.GameSave.Warehouse.Add(3);
+            Assert.Equal(1, manager.MissionMaster.GetProgress(new MissionTask(1, 0, MissionTask.TaskType.Equipment)));
+        }
+
+        [Fact]
         public void ASaveSlotMakesOnlyTheSavesOwnTypes()
         {
             var other = new MemoryStream();

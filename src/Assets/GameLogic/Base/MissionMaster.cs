@@ -123,11 +123,11 @@ namespace Assets.GameLogic.Base
                         total += SaveManager.GameSave.Charecters.Count(e => e.ArmmorID != 0);
                         //Exploring
                         //weapon
-                        total += SaveManager.GameSave.CharectersExploring.Count(e => e.WeaponID != 0);
+                        total += SaveManager.GameSave.CharectersExploring.Count(e => e != null && e.WeaponID != 0);
                         // shield
-                        total += SaveManager.GameSave.CharectersExploring.Count(e => e.EquipmentID != 0);
+                        total += SaveManager.GameSave.CharectersExploring.Count(e => e != null && e.EquipmentID != 0);
                         // armmor
-                        total += SaveManager.GameSave.CharectersExploring.Count(e => e.ArmmorID != 0);
+                        total += SaveManager.GameSave.CharectersExploring.Count(e => e != null && e.ArmmorID != 0);
                         //onquest
                         // weapon
                         total += SaveManager.GameSave.CharectersOnQuests.Count(e => e.WeaponID != 0);
@@ -146,11 +146,11 @@ namespace Assets.GameLogic.Base
                         total2 += SaveManager.GameSave.Charecters.Count(e => e.ArmmorID != 0);
                         //Exploring
                         //weapon
-                        total2 += SaveManager.GameSave.CharectersExploring.Count(e => e.WeaponID != 0);
+                        total2 += SaveManager.GameSave.CharectersExploring.Count(e => e != null && e.WeaponID != 0);
                         // shield
-                        total2 += SaveManager.GameSave.CharectersExploring.Count(e => e.EquipmentID != 0);
+                        total2 += SaveManager.GameSave.CharectersExploring.Count(e => e != null && e.EquipmentID != 0);
                         // armmor
-                        total2 += SaveManager.GameSave.CharectersExploring.Count(e => e.ArmmorID != 0);
+                        total2 += SaveManager.GameSave.CharectersExploring.Count(e => e != null && e.ArmmorID != 0);
                         //onquest
                         // weapon
                         total2 += SaveManager.GameSave.CharectersOnQuests.Count(e => e.WeaponID != 0);
@@ -217,11 +217,12 @@ namespace Assets.GameLogic.Base
             }
             if (SaveManager.GameSave.CurrentMission < StaticData.Missions.Length)
             {
-                SaveManager.GameSave.CurrentMission++;
+                if (missionComplete)
+                    SaveManager.GameSave.CurrentMission++;
             }
             else
             {
-              NewMission();
+              NewMission(); //also how the panel's abandon button drops an extra mission
             }
             Manager.DoSave();
             MissionPanel.Open();

@@ -60,7 +60,7 @@ namespace Assets.GameLogic.Rooms
         {
             get
             {
-                return RoomCategory.Production;
+                return RoomCategory.Training;
             }
         }
 
