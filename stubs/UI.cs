@@ -137,6 +137,7 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
+        public bool isOn;
     }
 
     public class InputField : Selectable

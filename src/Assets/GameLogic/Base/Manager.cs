@@ -1053,7 +1053,7 @@ namespace Assets.GameLogic.Base
         {
             if (SaveManager.GameSave.TutorialBools[0])
             {
-                if (SaveManager.GameSave.LastDayTime.Day != DateTime.Now.Day)
+                if (SaveManager.GameSave.LastDayTime.Date != DateTime.Now.Date)
                 {
                     SaveManager.GameSave.TutorialBools[0] = true;
 

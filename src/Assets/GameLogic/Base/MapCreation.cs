@@ -88,6 +88,7 @@ namespace Assets.GameLogic.Base
                 if(!created)
                 {
                     SceneManager.LoadScene(1);
+                    yield break;
                 }
             }
             manager.mapRooms = Map;

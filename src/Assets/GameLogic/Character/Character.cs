@@ -497,7 +497,7 @@ namespace Assets.GameLogic.Character
             {
                 LevelupGameObject.SetActive(true);
             }
-            else
+            else if (!readyToLevel() && !agilLvUp && !speechLvUp && !intelLvUp && !percLvUp && !strengthLvUp && SpellExp.Values.All(v => v < StaticData.UnlockNewSpellAmount))
             {
                 LevelupGameObject.SetActive(false);
             }

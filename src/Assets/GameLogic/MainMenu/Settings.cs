@@ -25,7 +25,7 @@ public static class Settings
 
     public static void SetUseLocalSave(UnityEngine.UI.Toggle toggle)
     {
-        if(UseLocalSave)
+        if(toggle.isOn)
 	       PlayerPrefs.SetInt("LocalSave", 1);
         else
 	       PlayerPrefs.SetInt("LocalSave", 0);

@@ -138,7 +138,7 @@ namespace Assets.GameLogic.Webservices
                 {
                     for (var y = 0; y < StaticData.mapY; y++)
                     {
-                        if (x > 12 || x < 2 || y > 36 || y < 4)
+                        if (x > 12 || x < 3 || y > 36 || y < 4)
                             //outside the map: -1 is not in IDMap.getUnlockRoomType()
                         {
                             temp.Rooms[x, y] = -1;
