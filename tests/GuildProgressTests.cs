@@ -393,6 +393,30 @@ namespace Tests
             Assert.NotSame(other, SaveManager.GameSave.objectives[0]);
         }
 
+        [Fact]
+        public void AnUnfinishedMissionIsNotCollectedAndAnEmptyExploringSlotCountsNoEquipment()
+        {
+            var manager = Play.Village();
+            Play.Tap("MissionsButton");
+            int gold = manager.Gold1;
+            manager.MissionMaster.collect();
+            Assert.Equal(0, SaveManager.GameSave.CurrentMission);
+            Assert.Equal(gold, manager.Gold1);
+            Assert.Equal("Mission 1 - Humble Beginnings ", Play.Text("Canvas/MissionPanel(Clone)/NameText"));
+
+            SaveManager.GameSave.CharectersExploring.Add(null);
+            SaveManager.GameSave.Warehouse.Add(3);
+            Assert.Equal(1, manager.MissionMaster.GetProgress(new MissionTask(1, 0, MissionTask.TaskType.Equipment)));
+        }
+
+        [Fact]
+        public void ASaveSlotMakesOnlyTheSavesOwnTypes()
+        {
+            var other = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(other, new System.Collections.ArrayList { 1, "gold" });
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => new GameSave().ToObject(other.ToArray()));
+        }
+
         // ---- helpers ----
 
         private static string[] SkillTitles()

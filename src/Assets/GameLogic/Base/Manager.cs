@@ -725,7 +725,7 @@ namespace Assets.GameLogic.Base
                 abillityStrengthExp = character.abillityStrengthExp,
                 isWandering = character.Wandering,
                 assignedRoom = character.AssignedTo == null ? string.Empty : character.AssignedTo.name,
-                startRoom = character.CurrentSpace == null ? "PathPointCenter 10,20" : character.MoveTo.name
+                startRoom = character.CurrentSpace == null ? "PathPointCenter 10,20" : character.MoveTo == null ? character.CurrentSpace.name : character.MoveTo.name
             };
         }
 
@@ -1053,7 +1053,7 @@ namespace Assets.GameLogic.Base
         {
             if (SaveManager.GameSave.TutorialBools[0])
             {
-                if (SaveManager.GameSave.LastDayTime.Day != DateTime.Now.Day)
+                if (SaveManager.GameSave.LastDayTime.Date != DateTime.Now.Date)
                 {
                     SaveManager.GameSave.TutorialBools[0] = true;
 
