@@ -90,6 +90,11 @@ namespace Tests
             Assert.Equal(new[] { a[2] }, pub.AssignedCharacter.ToArray());
             Assert.Equal(string.Empty, Saved(a[0]).assignedRoom);
 
+            // Dropped where the drag hits nothing, or an object with no parent: it stays in its room.
+            Assert.Equal(string.Empty, Play.Errors(() => Drag(a[2], "Canvas")));
+            Assert.Equal(string.Empty, Play.Errors(() => Engine.Drag(a[2].gameObject, null)));
+            Assert.Same(Play.Find("7,20"), a[2].AssignedTo);
+
             // Living Quarters produce nothing.
             Drag(a[3], "6,24");
             Assert.StartsWith("The room you have assigned the apprentices to does not produce anything", Play.Text(Help));

@@ -90,5 +90,22 @@ namespace Tests
         {
             return Find(path).GetComponent<UnityEngine.UI.Text>().text;
         }
+
+        // What the game reports as errors (Unity's console) while it does that.
+        public static string Errors(Action act)
+        {
+            TextWriter was = Console.Error;
+            var log = new StringWriter();
+            Console.SetError(log);
+            try
+            {
+                act();
+            }
+            finally
+            {
+                Console.SetError(was);
+            }
+            return log.ToString();
+        }
     }
 }

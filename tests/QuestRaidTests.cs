@@ -310,6 +310,14 @@ namespace Tests
                 Assert.Equal(c.Value, quester.AssignedTo.name);
             }
 
+            // At the map's west edge, a drag toward no room leaves it where it stands.
+            GameObject edge = Play.Find("2,20");
+            edge.AddComponent<DungeonRoom>();
+            quester.isMoveing = false;
+            quester.AssignedTo = edge;
+            Assert.Equal(string.Empty, Play.Errors(() => Engine.Drag(quester.gameObject, Play.Find("2,10"))));
+            Assert.Same(edge, quester.AssignedTo);
+
             // While it is still walking, a drag does nothing.
             quester.AssignedTo = start;
             Engine.Drag(quester.gameObject, Play.Find("10,34"));

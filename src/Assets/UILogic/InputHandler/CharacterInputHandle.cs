@@ -156,7 +156,8 @@ namespace Assets.UILogic.InputHandler
             IRooms assignedRoom;
             GameObject assignedGameObject;
 
-            if (eventData.pointerCurrentRaycast.gameObject.transform.parent.gameObject.GetComponent<Character>() != null)
+            if (eventData.pointerCurrentRaycast.gameObject != null && eventData.pointerCurrentRaycast.gameObject.transform.parent != null
+                && eventData.pointerCurrentRaycast.gameObject.transform.parent.gameObject.GetComponent<Character>() != null)
             {
                 assignedGameObject = eventData.pointerCurrentRaycast.gameObject.transform.parent.gameObject.GetComponent<Character>().AssignedTo;
             }
@@ -186,7 +187,7 @@ namespace Assets.UILogic.InputHandler
                 odd = (RoomY) % 2;
                 string Ename = (RoomX + (odd)) + "," + (RoomY + 1);
 
-                if (assignedGameObject.name != Nname && assignedGameObject.name != Sname && assignedGameObject.name != Wname && assignedGameObject.name != Ename)
+                if (assignedGameObject != null && assignedGameObject.name != Nname && assignedGameObject.name != Sname && assignedGameObject.name != Wname && assignedGameObject.name != Ename)
                 {
                     if (RoomX > int.Parse(assignedGameObject.name.Split(',')[0]) - (1 - odd))
                     {
@@ -218,7 +219,7 @@ namespace Assets.UILogic.InputHandler
                 }
             }
 
-            if (assignedGameObject.transform.Find("PathPointCenter " + assignedGameObject.name) != null)
+            if (assignedGameObject != null && assignedGameObject.transform.Find("PathPointCenter " + assignedGameObject.name) != null)
             {
                 if (assignedGameObject.tag == "Dirt" || assignedGameObject.tag == "Background")
                 {
