@@ -312,7 +312,7 @@ namespace Tests
             Play.Tap(Details + "ReturnButton");
             Assert.True(ex.isReturning);
             Engine.Frame();
-            Assert.StartsWith("returning in : h1 m", Play.Text(Details + "exploringText"));
+            Assert.StartsWith("returning in : h0 m30", Play.Text(Details + "exploringText"));
 
             ex.ExploringStartTime = DateTime.Now.AddHours(-3);
             ex.ExploringReturnStartTime = DateTime.Now.AddHours(-2);
@@ -330,6 +330,28 @@ namespace Tests
             Assert.True(back.gameObject.activeInHierarchy);
             Assert.Equal(23, back.MiscItem.ID);
             Assert.Single(Save.Charecters, d => d.ID == ex.ID);
+        }
+
+        [Fact]
+        public void TheWayBackTakesHalfTheTimeAwayInTheListTheDetailsAndTheMenuAlarm()
+        {
+            Guild();
+            Tap(Apprentices()[0].gameObject);
+            Play.Tap(Details + "ExploreButton");
+
+            // Two hours out, called back an hour and a minute ago: home.
+            var ex = Save.CharectersExploring.Single();
+            ex.isReturning = true;
+            ex.ExploringStartTime = DateTime.Now.AddHours(-3);
+            ex.ExploringReturnStartTime = DateTime.Now.AddMinutes(-61);
+            Engine.Run(10);
+            Play.Find("Canvas/Hud/HudButtons/MenuButton/MainAlarm");
+            Play.Tap("MenuButton");
+            Play.Tap("CharactersButton");
+            Assert.Equal("Ready to collect", Play.Text(Row + "1/RoomText"));
+            Play.Tap(Row + "1");
+            Engine.Frame();
+            Assert.Equal("Ready to collect", Play.Text(Details + "exploringText"));
         }
 
         [Fact]

@@ -206,14 +206,14 @@ namespace Tests
             Engine.Frame();
             Play.Tap("ExploreButton");
 
-            // Out for two hours, then called back: two hours to go.
+            // Out for two hours, then called back: an hour to go.
             charecterData explorer = SaveManager.GameSave.CharectersExploring.Single();
             explorer.ExploringStartTime = DateTime.Now.AddHours(-2);
             Play.Tap("ReturnButton");
             Engine.Run(10);
             Assert.Null(Setup.Find("MainAlarm"));
 
-            // Those two hours are over: back now.
+            // That hour is over: back now.
             explorer.ExploringStartTime = DateTime.Now.AddHours(-4);
             explorer.ExploringReturnStartTime = DateTime.Now.AddHours(-2);
             Engine.Run(10);

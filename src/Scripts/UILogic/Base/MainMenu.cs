@@ -41,7 +41,7 @@ namespace Assets.UILogic.Base
                     }
                     else
                     {
-                        TS = new TimeSpan(TS.Ticks);
+                        TS = new TimeSpan(TS.Ticks / 2);
                     }
                     var timeWaiting = DateTime.Now.Subtract(data.ExploringReturnStartTime);
                     TS = TS.Subtract(timeWaiting);

@@ -160,7 +160,7 @@ namespace Assets.UILogic.Base
                                 returnTime =
                                     new System.TimeSpan(
                                         returnTime
-                                            .Ticks);
+                                            .Ticks / 2);
                             }
 
                             var curretTime =

@@ -63,7 +63,7 @@ namespace Assets.UILogic.Base
                         }
                         else
                         {
-                            totalExploringTime = new TimeSpan(totalExploringTime.Ticks);
+                            totalExploringTime = new TimeSpan(totalExploringTime.Ticks/2);
                         }
                        
                         var returningTime = DateTime.Now.Subtract(Character1.ExploreReturnDateTime);
