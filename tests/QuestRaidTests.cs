@@ -375,6 +375,28 @@ namespace Tests
         }
 
         [Fact]
+        public void AnApprenticeBeatenByABlowOrThroughItsGuardLeavesTheDungeonForTheVillage()
+        {
+            foreach (string button in new[] { "AttackButton", "DefendButton" })
+            {
+                Character quester = Dungeon();
+                DungeonRoom room = quester.AssignedTo.GetComponent<DungeonRoom>();
+                QuestEnemy goblin = UnityEngine.Object.FindObjectsOfType<QuestEnemy>().First();
+                room.EnemysEnemy = new List<QuestEnemy> { goblin };
+                quester.Manager.CombatLogic.Open(quester, goblin, room);
+                Engine.Run(3);
+                goblin.AttackChance = 100;
+                quester.health = 5;
+                Slide("YourSlider", 0);
+                Play.Tap(button);
+                Engine.Run(4);
+
+                Assert.Equal(SceenType.MainGame, Play.Find("Manager").GetComponent<Manager>().SceenType);
+                Assert.Equal(quester.ID, SaveManager.GameSave.CharectersOnQuests.Single().ID);
+            }
+        }
+
+        [Fact]
         public void TheRaidsEnemyCountGrowsWithTheApprenticesUpToTwenty()
         {
             Manager manager = Play.Village();

@@ -7,6 +7,7 @@ namespace Assets.UILogic.Combat
     using Assets.UILogic.Misc;
     using System;
     using UnityEngine;
+    using UnityEngine.SceneManagement;
     using UnityEngine.UI;
 
     public class CombatLogicOld : MonoBehaviour
@@ -108,6 +109,10 @@ namespace Assets.UILogic.Combat
                 this.Room.EnemysEnemy = null;
                 this.closeUpResults();
             }
+            else if (this.Character.health <= 0)
+            {
+                SceneManager.LoadScene(1); //defeated: the apprentice leaves the dungeon
+            }
 
             YourAttackGameObject.SetActive(true);
             EnemyAttackGameObject.SetActive(true);
@@ -146,6 +151,11 @@ namespace Assets.UILogic.Combat
                 EnemyAttack.text = "D";
                 this.enemyStamina += 3;
                 this.yourStamina += 3;
+            }
+
+            if (this.Character.health <= 0)
+            {
+                SceneManager.LoadScene(1); //defeated: the apprentice leaves the dungeon
             }
 
             YourAttackGameObject.SetActive(true);
