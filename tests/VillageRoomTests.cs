@@ -57,10 +57,17 @@ namespace Tests
             Assert.Equal(3000, manager.Gold1);
 
             // The save holds both rooms: the village comes back with them.
-            Play.Village(data);
+            manager = Play.Village(data);
             Assert.Equal("Pub", Play.Find("5,5").GetComponent<IRooms>().Name);
             Assert.Equal("Orchard", Play.Find("7,5").GetComponent<IRooms>().Name);
             Assert.Equal(3000, SaveManager.GameSave.Gold);
+
+            // A row whose room costs more gold than there is cannot be picked.
+            manager.Gold1 = 499;
+            OpenBuildMenu();
+            Assert.Equal("Cost: 500 gold", Play.Text(Rows + "9/CostText"));
+            Play.Tap(Rows + "9/BuildRoomButton");
+            Assert.Equal(state.none, manager.State);
         }
 
         [Fact]
