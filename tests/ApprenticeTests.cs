@@ -402,6 +402,13 @@ namespace Tests
             Play.Tap(Details + "SpellsPannel/SkipSpellButton");
             Assert.Equal(new[] { 0, 1, offered, 3, 0 }, c.Spells);
             Assert.Equal(0, c.SpellExp[SpellSchool.Sneak]);
+
+            // A school whose every spell is known offers none; the next school still offers its own.
+            c.Spells = new[] { 13, 14, 15, 16, 0 };
+            c.SpellExp[SpellSchool.Holy] = 20;
+            c.SpellExp[SpellSchool.Mage] = 20;
+            Tap(c.gameObject);
+            Assert.Equal(SpellSchool.Mage, StaticData.ListOfSpellses.First(s => s.ID == c.Spells[4]).School);
         }
 
         [Fact]

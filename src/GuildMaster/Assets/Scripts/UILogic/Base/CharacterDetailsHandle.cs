@@ -273,6 +273,8 @@ namespace Assets.UILogic.Base
                                  e =>
                                      !Character1.GetSpells().Any(x => x.ID == e.ID) &&
                                          e.School ==spellType.Key);
+                            if (newSpell.Count == 0)
+                                continue;
 
                             var newSpellId = newSpell[UnityEngine.Random.Range(0, newSpell.Count)].ID;
                             if (Character1.GetSpells().FindAll(e => e.ID == 0).Count > 2)
@@ -300,8 +302,9 @@ namespace Assets.UILogic.Base
 
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Debug.LogException(e);
             }
             gameObject.SetActive(true);
 
