@@ -160,7 +160,7 @@ namespace Assets.UILogic.Base
                         newButton.HeaderAmmountImage.color = new Color(0.38f, 0.623f, 0.956f);
                     }
 
-                    Sprite icon = Resources.Load<Sprite>(equipment.IconPath + "\\" + equipment.ID);
+                    Sprite icon = Resources.Load<Sprite>(equipment.IconPath + "/" + equipment.ID);
                     newButton.Icon.sprite = icon;
                     i++;
                     base.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2((300 * (i + 2)), 0);

@@ -113,7 +113,7 @@ namespace Assets.UILogic.Reward
                 var Item = StaticData.ListOfEquipment.FirstOrDefault(e => e.ID == itemsToAdd[0]);
                 itemsToAdd.RemoveAt(0);
                 Details.equipment.Name.text = Item.Name;
-                Details.equipment.Icon.sprite = Resources.Load<Sprite>(Item.IconPath + "\\" + Item.ID);
+                Details.equipment.Icon.sprite = Resources.Load<Sprite>(Item.IconPath + "/" + Item.ID);
                 Details.equipment.description.text = Item.Description;
                 Details.equipment.stats.text = string.Empty;
                 startSize = 0;

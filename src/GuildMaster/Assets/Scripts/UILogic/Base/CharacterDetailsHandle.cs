@@ -236,13 +236,13 @@ namespace Assets.UILogic.Base
             try
             {
                 if(character.Weapons.ID != 0)
-                weapon.sprite = Resources.Load<Sprite>(character.Weapons.IconPath + "\\" + character.Weapons.ID);
+                weapon.sprite = Resources.Load<Sprite>(character.Weapons.IconPath + "/" + character.Weapons.ID);
                 else weapon.sprite = WeaponImage; 
                 if(character.Armor.ID != 0)
-                Armor.sprite = Resources.Load<Sprite>(character.Armor.IconPath + "\\" + character.Armor.ID);
+                Armor.sprite = Resources.Load<Sprite>(character.Armor.IconPath + "/" + character.Armor.ID);
                 else Armor.sprite = ArmoreImage;
                 if(character.MiscItem.ID != 0)
-                Misc.sprite = Resources.Load<Sprite>(character.MiscItem.IconPath + "\\" + character.MiscItem.ID);
+                Misc.sprite = Resources.Load<Sprite>(character.MiscItem.IconPath + "/" + character.MiscItem.ID);
                 else Misc.sprite = MiscImage;
                 if (character.health < character.maxHealth)
                 {
