@@ -22,7 +22,8 @@ public class AlphaRaycastFilter : MonoBehaviour, ICanvasRaycastFilter
         normPoint.y = normPoint.y / rectTransform.rect.height;
 
         var tex = image.sprite.texture;
-        Color c = tex.GetPixel((int)(normPoint.x * tex.width), (int)(normPoint.y * tex.height));
+        var r = image.sprite.textureRect;
+        Color c = tex.GetPixel((int)(r.x + normPoint.x * r.width), (int)(r.y + normPoint.y * r.height));
 
         return c.a > 0f;
     }
