@@ -30,6 +30,7 @@ namespace Assets.UILogic.Misc
             startSize = 0;
             growRate = 0.05f;
             iscloasing = false;
+            this.CancelInvoke("close");
 
             this.gameObject.SetActive(true);
         }
