@@ -150,7 +150,6 @@ namespace Assets.UILogic.Combat
                 this.yourStamina += 3;
                 EnemyAttack.text = "D";
                 this.enemyStamina += 3;
-                this.yourStamina += 3;
             }
 
             if (this.Character.health <= 0)
