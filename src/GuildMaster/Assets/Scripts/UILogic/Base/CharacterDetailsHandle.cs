@@ -264,7 +264,7 @@ namespace Assets.UILogic.Base
                 }
                 else
                 {
-                    foreach (var spellType in Character1.SpellExp)
+                    foreach (var spellType in Character1.SpellExp.ToList())
                     {
                         if (spellType.Value >= StaticData.UnlockNewSpellAmount)
                         {
@@ -508,7 +508,7 @@ namespace Assets.UILogic.Base
                     }
                 }
                 SaveManager.GameSave.CharectersExploring.Find(e => e.ID == Character1.ID).ExploreLastupdateDateTime =
-                    DateTime.Now;
+                    SaveManager.GameSave.CharectersExploring.Find(e => e.ID == Character1.ID).ExploreLastupdateDateTime.AddMinutes(numberOfEvents * 10);
 
                 foreach (var Event in SaveManager.GameSave.CharectersExploring.Find(e => e.ID == Character1.ID).Events)
                 {
