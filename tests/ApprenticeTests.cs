@@ -90,6 +90,11 @@ namespace Tests
             Assert.Equal(new[] { a[2] }, pub.AssignedCharacter.ToArray());
             Assert.Equal(string.Empty, Saved(a[0]).assignedRoom);
 
+            // Dropped where the drag hits nothing, or an object with no parent: it stays in its room.
+            Assert.Equal(string.Empty, Play.Errors(() => Drag(a[2], "Canvas")));
+            Assert.Equal(string.Empty, Play.Errors(() => Engine.Drag(a[2].gameObject, null)));
+            Assert.Same(Play.Find("7,20"), a[2].AssignedTo);
+
             // Living Quarters produce nothing.
             Drag(a[3], "6,24");
             Assert.StartsWith("The room you have assigned the apprentices to does not produce anything", Play.Text(Help));
@@ -307,7 +312,7 @@ namespace Tests
             Play.Tap(Details + "ReturnButton");
             Assert.True(ex.isReturning);
             Engine.Frame();
-            Assert.StartsWith("returning in : h1 m", Play.Text(Details + "exploringText"));
+            Assert.StartsWith("returning in : h0 m30", Play.Text(Details + "exploringText"));
 
             ex.ExploringStartTime = DateTime.Now.AddHours(-3);
             ex.ExploringReturnStartTime = DateTime.Now.AddHours(-2);
@@ -325,6 +330,28 @@ namespace Tests
             Assert.True(back.gameObject.activeInHierarchy);
             Assert.Equal(23, back.MiscItem.ID);
             Assert.Single(Save.Charecters, d => d.ID == ex.ID);
+        }
+
+        [Fact]
+        public void TheWayBackTakesHalfTheTimeAwayInTheListTheDetailsAndTheMenuAlarm()
+        {
+            Guild();
+            Tap(Apprentices()[0].gameObject);
+            Play.Tap(Details + "ExploreButton");
+
+            // Two hours out, called back an hour and a minute ago: home.
+            var ex = Save.CharectersExploring.Single();
+            ex.isReturning = true;
+            ex.ExploringStartTime = DateTime.Now.AddHours(-3);
+            ex.ExploringReturnStartTime = DateTime.Now.AddMinutes(-61);
+            Engine.Run(10);
+            Play.Find("Canvas/Hud/HudButtons/MenuButton/MainAlarm");
+            Play.Tap("MenuButton");
+            Play.Tap("CharactersButton");
+            Assert.Equal("Ready to collect", Play.Text(Row + "1/RoomText"));
+            Play.Tap(Row + "1");
+            Engine.Frame();
+            Assert.Equal("Ready to collect", Play.Text(Details + "exploringText"));
         }
 
         [Fact]
@@ -375,6 +402,13 @@ namespace Tests
             Play.Tap(Details + "SpellsPannel/SkipSpellButton");
             Assert.Equal(new[] { 0, 1, offered, 3, 0 }, c.Spells);
             Assert.Equal(0, c.SpellExp[SpellSchool.Sneak]);
+
+            // A school whose every spell is known offers none; the next school still offers its own.
+            c.Spells = new[] { 13, 14, 15, 16, 0 };
+            c.SpellExp[SpellSchool.Holy] = 20;
+            c.SpellExp[SpellSchool.Mage] = 20;
+            Tap(c.gameObject);
+            Assert.Equal(SpellSchool.Mage, StaticData.ListOfSpellses.First(s => s.ID == c.Spells[4]).School);
         }
 
         [Fact]

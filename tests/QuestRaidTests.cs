@@ -329,6 +329,14 @@ namespace Tests
                 Assert.Equal(c.Value, quester.AssignedTo.name);
             }
 
+            // At the map's west edge, a drag toward no room leaves it where it stands.
+            GameObject edge = Play.Find("2,20");
+            edge.AddComponent<DungeonRoom>();
+            quester.isMoveing = false;
+            quester.AssignedTo = edge;
+            Assert.Equal(string.Empty, Play.Errors(() => Engine.Drag(quester.gameObject, Play.Find("2,10"))));
+            Assert.Same(edge, quester.AssignedTo);
+
             // While it is still walking, a drag does nothing.
             quester.AssignedTo = start;
             Engine.Drag(quester.gameObject, Play.Find("10,34"));
@@ -383,6 +391,28 @@ namespace Tests
             Assert.True(goblin == null);
             Assert.Null(room.EnemysEnemy);
             Assert.False(quester.InQuestCombat);
+        }
+
+        [Fact]
+        public void AnApprenticeBeatenByABlowOrThroughItsGuardLeavesTheDungeonForTheVillage()
+        {
+            foreach (string button in new[] { "AttackButton", "DefendButton" })
+            {
+                Character quester = Dungeon();
+                DungeonRoom room = quester.AssignedTo.GetComponent<DungeonRoom>();
+                QuestEnemy goblin = UnityEngine.Object.FindObjectsOfType<QuestEnemy>().First();
+                room.EnemysEnemy = new List<QuestEnemy> { goblin };
+                quester.Manager.CombatLogic.Open(quester, goblin, room);
+                Engine.Run(3);
+                goblin.AttackChance = 100;
+                quester.health = 5;
+                Slide("YourSlider", 0);
+                Play.Tap(button);
+                Engine.Run(4);
+
+                Assert.Equal(SceenType.MainGame, Play.Find("Manager").GetComponent<Manager>().SceenType);
+                Assert.Equal(quester.ID, SaveManager.GameSave.CharectersOnQuests.Single().ID);
+            }
         }
 
         [Fact]

@@ -63,7 +63,7 @@ namespace Assets.UILogic.Base
                         }
                         else
                         {
-                            totalExploringTime = new TimeSpan(totalExploringTime.Ticks);
+                            totalExploringTime = new TimeSpan(totalExploringTime.Ticks/2);
                         }
                        
                         var returningTime = DateTime.Now.Subtract(Character1.ExploreReturnDateTime);
@@ -236,13 +236,13 @@ namespace Assets.UILogic.Base
             try
             {
                 if(character.Weapons.ID != 0)
-                weapon.sprite = Resources.Load<Sprite>(character.Weapons.IconPath + "\\" + character.Weapons.ID);
+                weapon.sprite = Resources.Load<Sprite>(character.Weapons.IconPath + "/" + character.Weapons.ID);
                 else weapon.sprite = WeaponImage; 
                 if(character.Armor.ID != 0)
-                Armor.sprite = Resources.Load<Sprite>(character.Armor.IconPath + "\\" + character.Armor.ID);
+                Armor.sprite = Resources.Load<Sprite>(character.Armor.IconPath + "/" + character.Armor.ID);
                 else Armor.sprite = ArmoreImage;
                 if(character.MiscItem.ID != 0)
-                Misc.sprite = Resources.Load<Sprite>(character.MiscItem.IconPath + "\\" + character.MiscItem.ID);
+                Misc.sprite = Resources.Load<Sprite>(character.MiscItem.IconPath + "/" + character.MiscItem.ID);
                 else Misc.sprite = MiscImage;
                 if (character.health < character.maxHealth)
                 {
@@ -264,7 +264,7 @@ namespace Assets.UILogic.Base
                 }
                 else
                 {
-                    foreach (var spellType in Character1.SpellExp)
+                    foreach (var spellType in Character1.SpellExp.ToList())
                     {
                         if (spellType.Value >= StaticData.UnlockNewSpellAmount)
                         {
@@ -273,6 +273,8 @@ namespace Assets.UILogic.Base
                                  e =>
                                      !Character1.GetSpells().Any(x => x.ID == e.ID) &&
                                          e.School ==spellType.Key);
+                            if (newSpell.Count == 0)
+                                continue;
 
                             var newSpellId = newSpell[UnityEngine.Random.Range(0, newSpell.Count)].ID;
                             if (Character1.GetSpells().FindAll(e => e.ID == 0).Count > 2)
@@ -300,8 +302,9 @@ namespace Assets.UILogic.Base
 
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Debug.LogException(e);
             }
             gameObject.SetActive(true);
 
@@ -505,7 +508,7 @@ namespace Assets.UILogic.Base
                     }
                 }
                 SaveManager.GameSave.CharectersExploring.Find(e => e.ID == Character1.ID).ExploreLastupdateDateTime =
-                    DateTime.Now;
+                    SaveManager.GameSave.CharectersExploring.Find(e => e.ID == Character1.ID).ExploreLastupdateDateTime.AddMinutes(numberOfEvents * 10);
 
                 foreach (var Event in SaveManager.GameSave.CharectersExploring.Find(e => e.ID == Character1.ID).Events)
                 {
