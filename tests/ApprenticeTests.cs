@@ -538,18 +538,7 @@ namespace Tests
             manager.AddCharecter(Play.Find("2,2"), 0); // the map's corner: two neighbours missing, two Background
             var c = Apprentices().Single();
             c.isMoveing = true; // walking, as a loaded apprentice does
-            TextWriter was = Console.Error;
-            var log = new StringWriter();
-            Console.SetError(log);
-            try
-            {
-                Engine.Run(5);
-            }
-            finally
-            {
-                Console.SetError(was);
-            }
-            Assert.Equal("", log.ToString());
+            Assert.Equal("", Play.Errors(() => Engine.Run(5)));
             Assert.Equal("PathPointCenter 2,2", c.MoveTo.name);
         }
 
