@@ -1,5 +1,5 @@
 // Scenes 1 (the village, SceenType.MainGame) and 2 (the quest dungeon, SceenType.Quest), wired as the
-// Unity editor would (SCENES.md "Scenes 1 and 2"): the Manager object, the camera, the HUD and the
+// Unity editor would: the Manager object, the camera, the HUD and the
 // panels that live in the scene. The panels are in GameScenePanels.cs.
 using System;
 using UnityEngine;
@@ -223,7 +223,7 @@ namespace Host
             return AudioClip.Create(name, 1, 1, 44100, false);
         }
 
-        // Blank placeholder art (DESIGN.md "Resources").
+        // Blank placeholder art.
         private static Sprite Art(string path)
         {
             return Resources.Load<Sprite>(path);

@@ -1,4 +1,4 @@
-// Scene 0, the main menu, wired as the Unity editor would (SCENES.md "Scene 0").
+// Scene 0, the main menu, wired as the Unity editor would.
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.GameLogic.MainMenu;

@@ -1,6 +1,5 @@
-// The prefab assets, as the Unity project holds them: the panels that Resources.Load names
-// (SCENES.md "Prefabs that Resources.Load names"), their row prefabs, and the village's
-// scene-level prefabs (apprentices, markers, enemies) that the game scene wires by field.
+// The prefab assets, as the Unity project holds them: the panels that Resources.Load names,
+// their row prefabs, and the village's scene-level prefabs (apprentices, markers, enemies) that the game scene wires by field.
 // Each holds the handler its script asks for, with every field the handler reads filled.
 // Buttons are wired by ClickCall, the stand-in for the editor's persistent onClick calls.
 using System;

@@ -1,5 +1,5 @@
 // The host: starts the game as the Unity player does, runs the frames and turns typed commands
-// (DESIGN.md "The host's commands") into the player's taps, drags, keys and looks.
+// into the player's taps, drags, keys and looks.
 // Usage: Host [--data DIR] [SCRIPT]   (commands from SCRIPT, or standard input)
 using System;
 using System.Collections.Generic;

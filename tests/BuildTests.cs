@@ -1,4 +1,4 @@
-// Issue 2: the rules that later jobs rest on, through the real classes.
+// The rules that later jobs rest on, through the real classes.
 using System;
 using System.Collections.Generic;
 using Assets.Extensions;

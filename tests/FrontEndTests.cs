@@ -1,4 +1,4 @@
-// Issue 7: the front end (main menu, save slots, local/cloud saves, sound, rate prompt, version),
+// The front end (main menu, save slots, local/cloud saves, sound, rate prompt, version),
 // Escape back to the menu and the explorer alarm, through the host's scenes 0 and 1.
 using System;
 using System.IO;

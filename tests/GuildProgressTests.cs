@@ -1,4 +1,4 @@
-// Issue 5: village jobs, part 2 (guild progress, upkeep and saving), played through the host's scene 1,
+// Village jobs of guild progress, upkeep and saving, played through the host's scene 1,
 // then the rules they rest on, through the real game classes.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 8: the quest dungeon (scene 2) and the village raids (scene 1), played through the host's scenes.
+// The quest dungeon (scene 2) and the village raids (scene 1), played through the host's scenes.
 using System;
 using System.Collections.Generic;
 using System.Linq;

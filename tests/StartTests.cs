@@ -1,4 +1,4 @@
-// Issue 3: the host starts the game, as the Unity player would.
+// The host starts the game, as the Unity player would.
 using System.IO;
 using UnityEngine;
 using Xunit;

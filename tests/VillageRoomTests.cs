@@ -1,4 +1,4 @@
-// Issue 4: building and running the village's rooms, through the host's scene 1 and the buttons the player taps.
+// Building and running the village's rooms, through the host's scene 1 and the buttons the player taps.
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Extensions;
