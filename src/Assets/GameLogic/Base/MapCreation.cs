@@ -101,13 +101,11 @@ namespace Assets.GameLogic.Base
             MapImages = new Dictionary<string, object[]>();
             if (!MapImages.ContainsKey("DungeonBackground"))
             {
-                var tempMapImages = Resources.LoadAll("DungeonBackground", typeof(Sprite));
-                MapImages.Add("DungeonBackground", tempMapImages);
+                MapImages.Add("DungeonBackground", Resources.LoadAll("DungeonBackground", typeof(Sprite)));
             }
             if (!MapImages.ContainsKey("DungeonRoom"))
             {
-                var tempMapImages = Resources.LoadAll("DungeonRoom", typeof(Sprite));
-                MapImages.Add("DungeonRoom", tempMapImages);
+                MapImages.Add("DungeonRoom", Resources.LoadAll("DungeonRoom", typeof(Sprite)));
             }
 
             for (int y = 2; y < StaticData.mapY - 1; y++)
@@ -120,8 +118,7 @@ namespace Assets.GameLogic.Base
                         
                     if (!MapImages.ContainsKey(Map[x, y].imageFolder))
                     {
-                        var tempMapImages = Resources.LoadAll(Map[x, y].imageFolder, typeof(Sprite));
-                        MapImages.Add(Map[x, y].imageFolder, tempMapImages);
+                        MapImages.Add(Map[x, y].imageFolder, Resources.LoadAll(Map[x, y].imageFolder, typeof(Sprite)));
                     }
          
                     Sprite image;
@@ -263,8 +260,7 @@ namespace Assets.GameLogic.Base
                             return GameSave.CharectersExploring.Contains(e);
                         });
                         GameSave.Charecters = GameSave.Charecters.Distinct().ToList();
-                        List<charecterData> charectersList = GameSave.Charecters;
-                        foreach (charecterData chara in charectersList.Distinct())
+                        foreach (charecterData chara in GameSave.Charecters.Distinct())
                         {
                             try
                             {
@@ -290,8 +286,8 @@ namespace Assets.GameLogic.Base
                 LoadText.text = e.Message;
             }
             
-            GameObject[] goblins = FindObjectsOfType(typeof(GameObject)) as GameObject[];
-            foreach (GameObject g in goblins)
+            GameObject[] allGameObjects = FindObjectsOfType(typeof(GameObject)) as GameObject[];
+            foreach (GameObject g in allGameObjects)
             {
                 if (g.name == "New Game Object")
                 {
