@@ -36,9 +36,9 @@ namespace Assets.GameLogic.Base
                 if (currentMission != null)
                 {
                     bool missionComplete = true;
-                    foreach (var mission in currentMission.tasks)
+                    foreach (var task in currentMission.tasks)
                     {
-                        if (mission.AmountNeeded > GetProgress(mission))
+                        if (task.AmountNeeded > GetProgress(task))
                         {
                             missionComplete = false;
                         }
