@@ -442,23 +442,23 @@ namespace Assets.GameLogic.Base
             if (roomGameObject.GetComponent<IRooms>() != null)
             {
                 var oldRoom = roomGameObject.GetComponent<IRooms>();
-                Type t;
+                Type oldRoomType;
                 if (!IDMap.getUnlockRoomType().ContainsKey(roomGameObject.GetComponent<IRooms>().ID))
-                    t = IDMap.getRoomType(roomGameObject.GetComponent<IRooms>().ID);
+                    oldRoomType = IDMap.getRoomType(roomGameObject.GetComponent<IRooms>().ID);
                 else
-                    t = IDMap.getUnlockRoomType()[roomGameObject.GetComponent<IRooms>().ID];
+                    oldRoomType = IDMap.getUnlockRoomType()[roomGameObject.GetComponent<IRooms>().ID];
                 var oldCap = oldRoom is ICapacityRoom ? (oldRoom as ICapacityRoom).CapacityType : CapacityTypes.Beer;
                 var oldCapVal = oldRoom is ICapacityRoom ? -(oldRoom as ICapacityRoom).Capacity : 0;
                 updateMaxCapacity(oldCap, oldCapVal);
-                Destroy(roomGameObject.GetComponent(t));
-                Type a;
+                Destroy(roomGameObject.GetComponent(oldRoomType));
+                Type newRoomType;
                 if (!IDMap.getUnlockRoomType().ContainsKey(BuildId))
-                    a = IDMap.getRoomType(BuildId);
+                    newRoomType = IDMap.getRoomType(BuildId);
                 else
-                    a = IDMap.getUnlockRoomType()[BuildId];
-                Component room = roomGameObject.AddComponent(a);
+                    newRoomType = IDMap.getUnlockRoomType()[BuildId];
+                Component room = roomGameObject.AddComponent(newRoomType);
                 (room as IRooms).manager = this;
-                roomGameObject.GetComponent<Image>().sprite = Sprite.Create((Texture2D)Resources.LoadAll((Activator.CreateInstance(a) as IRooms).imageFolder)[0], new Rect(0, 0, 500, 500), new Vector2());
+                roomGameObject.GetComponent<Image>().sprite = Sprite.Create((Texture2D)Resources.LoadAll((Activator.CreateInstance(newRoomType) as IRooms).imageFolder)[0], new Rect(0, 0, 500, 500), new Vector2());
                 Gold1 -= (room as IRooms).BaseCost;
                 endBuildMode();
 
@@ -1057,9 +1057,7 @@ namespace Assets.GameLogic.Base
                 {
                     SaveManager.GameSave.TutorialBools[0] = true;
 
-                    int g1;
-                    g1 = 250 + (int)(250 * happyness);
-                    Gold1 += g1;
+                    Gold1 += 250 + (int)(250 * happyness);
                     var go = Instantiate(Resources.Load("DailyReward"), uiCanves.transform) as GameObject;
                     go.GetComponent<RectTransform>().offsetMax = new Vector2(-100, -100);
                     go.GetComponent<RectTransform>().offsetMin = new Vector2(100, 100);
