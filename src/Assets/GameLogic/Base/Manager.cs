@@ -415,7 +415,7 @@ namespace Assets.GameLogic.Base
             CancelBuildButton.SetActive(true);
             foreach (GameObject item in roomsAvilible)
             {
-                GameObject select = Instantiate(SelectBuildGameObject, item.transform, false) as GameObject;
+                GameObject select = Instantiate(SelectBuildGameObject, item.transform, false);
                 select.name = "select";
             }
         }
@@ -509,7 +509,7 @@ namespace Assets.GameLogic.Base
 
         public void AddCharecter(GameObject startGameObject, int baseCharcter)
         {
-            var go = Instantiate(CharacterGameObject[baseCharcter], startGameObject.transform) as GameObject;
+            var go = Instantiate(CharacterGameObject[baseCharcter], startGameObject.transform);
             go.GetComponent<CharacterInputHandle>().manager = GameObject.FindGameObjectWithTag("Manager").GetComponent<Manager>();
             go.transform.position = new Vector3(startGameObject.transform.position.x, startGameObject.transform.position.y, 0);
             var character = go.GetComponent<Character.Character>();
@@ -543,9 +543,9 @@ namespace Assets.GameLogic.Base
                 if (SceenType == SceenType.Quest) startGameObject = GameObject.Find(StaticData.QuestMapStartX + "," + StaticData.QuestMapStartY);
                 GameObject go;
                 if (data.baseCharcter >= 0 && data.baseCharcter < CharacterGameObject.Length)
-                    go = Instantiate(CharacterGameObject[data.baseCharcter], startGameObject.transform) as GameObject;
+                    go = Instantiate(CharacterGameObject[data.baseCharcter], startGameObject.transform);
                 else
-                    go = Instantiate(CharacterGameObject[0], startGameObject.transform) as GameObject;
+                    go = Instantiate(CharacterGameObject[0], startGameObject.transform);
                 go.GetComponent<CharacterInputHandle>().manager = this;
                 go.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
                 var character = go.GetComponent<Character.Character>();
