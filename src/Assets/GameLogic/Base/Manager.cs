@@ -843,14 +843,14 @@ namespace Assets.GameLogic.Base
             LoadCharecter(SaveManager.GameSave.CharectersOnQuests[StaticData.CharToUseInQuest]);
             CamControl.follow(FindObjectOfType<Character.Character>().gameObject);
             var gos = GameObject.FindGameObjectsWithTag("Room");
-            var startRoom = FindObjectOfType<Character.Character>().transform.position;
+            var startPosition = FindObjectOfType<Character.Character>().transform.position;
             var maxDist = 0f;
             GameObject endGameOBject = null;
             foreach (var g in gos)
             {
-                if (Vector3.Distance(g.transform.position, startRoom) > maxDist)
+                if (Vector3.Distance(g.transform.position, startPosition) > maxDist)
                 {
-                    maxDist = Vector3.Distance(g.transform.position, startRoom);
+                    maxDist = Vector3.Distance(g.transform.position, startPosition);
                     endGameOBject = g;
                 }
             }
