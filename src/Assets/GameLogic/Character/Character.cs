@@ -97,7 +97,7 @@ namespace Assets.GameLogic.Character
             return Weapons.attack + 25;
         }
 
-        public IEnumerator dostuff()
+        public IEnumerator Animate()
         {
             while (true)
             {
@@ -359,7 +359,7 @@ namespace Assets.GameLogic.Character
             CurrentSpace = g.transform.Find("PathPointCenter " + g.name).gameObject;
 
             MoveTo = CurrentSpace;
-            StartCoroutine(dostuff());
+            StartCoroutine(Animate());
 
         }
 
