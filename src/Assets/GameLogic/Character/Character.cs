@@ -608,14 +608,14 @@ namespace Assets.GameLogic.Character
         public void SwapEquipment(Equipment equipment, bool IsLoading = false)
         {
             var SwapHax = 0;
-            var b = false;
+            var hasGameObject = false;
             try
             {
-                b = gameObject == null ? false : true;
+                hasGameObject = gameObject == null ? false : true;
             }
             catch
             {
-                b = false;
+                hasGameObject = false;
             }
             if (equipment.ID != 0)
             {
@@ -624,7 +624,7 @@ namespace Assets.GameLogic.Character
                     SwapHax = Armor.ID;
                     Destroy(ArmorGameObject);
 
-                    if (b)
+                    if (hasGameObject)
                     {
                         var g = Instantiate(BaseArmorGameObject, gameObject.transform, false);
                         g.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(equipment.ImagePath + "/" + equipment.ID);
@@ -641,7 +641,7 @@ namespace Assets.GameLogic.Character
                 {
                     SwapHax = Weapons.ID;
                     Destroy(WeaponGameObject);
-                    if (b)
+                    if (hasGameObject)
                     {
                         var g = Instantiate(BaseWeaponGameObject, gameObject.transform, false);
                         g.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(equipment.ImagePath + "/" + equipment.ID);
