@@ -116,12 +116,12 @@ namespace Assets.GameLogic.Raid
             //has to be mission 6 or above to have the raid system unlocked
             if (SaveManager.GameSave.CurrentMission >= 6)
             {
-                int _avgLevel = 0;
+                int _levelTotal = 0;
                 foreach (charecterData c in SaveManager.GameSave.Charecters)
                 {
-                    _avgLevel += c.level;
+                    _levelTotal += c.level;
                 }
-                int _avgeLevel = _avgLevel / (SaveManager.GameSave.Charecters.Count + 1);
+                int _avgeLevel = _levelTotal / (SaveManager.GameSave.Charecters.Count + 1);
                 for (int j = 0; j < Mathf.RoundToInt(Mathf.Min((SaveManager.GameSave.Charecters.Count + 1) / charToAttackersRatio + 5, 20)); j++)
                 {
                     GameObject g = Instantiate(EnemyGameObjects[Random.Range(0, EnemyGameObjects.Length)], GameObject.FindGameObjectsWithTag("Dirt")[Random.Range(0, 25)].transform);
