@@ -181,8 +181,8 @@ namespace Assets.GameLogic.Rooms
         {
             if (pointsGained >= NeededPoints && gameObject.transform.Find("selectFood")==null && !FindObjectOfType<Raid.Raid>().isInRaid)
             {
-                GameObject b = Instantiate(manager.SelectCollectionFood, gameObject.transform, false);
-                b.name = "selectFood";
+                GameObject selectBox = Instantiate(manager.SelectCollectionFood, gameObject.transform, false);
+                selectBox.name = "selectFood";
                 isReadyForColection = true;
             }
             this.Pool();

@@ -190,8 +190,8 @@ private Manager _manager;
 
             if (pointsGained >= NeededPoints && gameObject.transform.Find("selectWorkshop") == null && !FindObjectOfType<Assets.GameLogic.Raid.Raid>().isInRaid)
             {
-                var GameObject = Instantiate(manager.SelectCollectionRenownGameObject, gameObject.transform, false);
-                GameObject.name = "selectWorkshop";
+                var selectBox = Instantiate(manager.SelectCollectionRenownGameObject, gameObject.transform, false);
+                selectBox.name = "selectWorkshop";
                 isReadyForColection = true;
             }
             this.Pool();

@@ -146,9 +146,9 @@ namespace Assets.GameLogic.Rooms {
       if (pointsGained >= NeededPoints && gameObject.transform.Find("selectWorkshop")==null && !FindObjectOfType<Assets.GameLogic.Raid.Raid>().isInRaid)
       {
           // create the collection marker as a child of this room
-          GameObject objecttoadd =Instantiate(manager.SelectCollectionWorkshopGameObject,
+          GameObject selectBox =Instantiate(manager.SelectCollectionWorkshopGameObject,
               gameObject.transform, false);
-          objecttoadd.name = "selectWorkshop";
+          selectBox.name = "selectWorkshop";
         isReadyForColection = true;
       }
       this.Pool();
