@@ -7,7 +7,7 @@ using Assets.GameLogic.Webservices;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using R = UnityEngine.Random;
+using Random = UnityEngine.Random;
 
 namespace Assets.GameLogic.Rooms
 {
@@ -167,9 +167,9 @@ namespace Assets.GameLogic.Rooms
         {
             if (isReadyForColection)
             {
-                R.InitState(DateTime.Now.Millisecond);
+                Random.InitState(DateTime.Now.Millisecond);
                 Destroy(gameObject.transform.Find("selectPotion").gameObject);
-                SaveManager.GameSave.HealthPotions += R.Range(3, 5);
+                SaveManager.GameSave.HealthPotions += Random.Range(3, 5);
                 isReadyForColection = false;
                 pointsGained = 0;
                 UpdatedDateTime = DateTime.Now;

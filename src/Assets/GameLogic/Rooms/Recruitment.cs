@@ -8,7 +8,7 @@ using Assets.GameLogic.Webservices;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using R = UnityEngine.Random;
+using Random = UnityEngine.Random;
 
 namespace Assets.GameLogic.Rooms
 {
@@ -173,12 +173,12 @@ namespace Assets.GameLogic.Rooms
 
             if (isReadyForColection)
             {
-                R.InitState(DateTime.Now.Millisecond);
+                Random.InitState(DateTime.Now.Millisecond);
                 Destroy(gameObject.transform.Find("selectRecruitment").gameObject);
                 manager.Gold1 += Output;
                 isReadyForColection = false;
                 pointsGained = 0;
-                manager.AddCharecter(gameObject, R.Range(0,5));
+                manager.AddCharecter(gameObject, Random.Range(0,5));
 
                 UpdatedDateTime = DateTime.Now;
                 manager.saveGameRoom(gameObject, this);
