@@ -201,9 +201,9 @@ namespace Assets.GameLogic.Rooms.Dungeon
             }
             if (AssignedCharacter != null && AssignedCharacter.Count > 0 && gameObject.GetComponentInChildren<Character.Character>() != null && EventType == DEventType.GoldDrop)
             {
-                var n = UnityEngine.Random.Range(50, 250);
-                manager.Gold1 += n;
-                manager.PopUpNotification.open("Gold Found", "+" + n);
+                var gold = UnityEngine.Random.Range(50, 250);
+                manager.Gold1 += gold;
+                manager.PopUpNotification.open("Gold Found", "+" + gold);
                 EventType = DEventType.None;
             }//grab gold
             if (AssignedCharacter != null && AssignedCharacter.Count > 0 && gameObject.GetComponentInChildren<Character.Character>() != null && EventType == DEventType.Trap)
