@@ -1,4 +1,5 @@
 using Assets.GameLogic.Base;
+using Assets.GameLogic.Events;
 using Assets.GameLogic.Webservices;
 using UnityEngine.UI;
 
@@ -24,7 +25,7 @@ namespace Assets.UILogic.Base
                 this.ObjectiveHandles[i].RewardText.text = "X " + SaveManager.GameSave.objectives[i].RewardQuantity.ToString();
                 this.ObjectiveHandles[i].Slider.maxValue = SaveManager.GameSave.objectives[i].Quantity;
                 this.ObjectiveHandles[i].Slider.value = SaveManager.GameSave.objectives[i].QuantityEarned;
-                if (SaveManager.GameSave.objectives[i].RewardType == 0)
+                if (SaveManager.GameSave.objectives[i].RewardType == Objective.rewardType.Gold)
                 {
                     this.ObjectiveHandles[i].RewardImage.sprite = this.GoldImage;
                 }
