@@ -108,17 +108,17 @@ namespace Assets.UILogic.Base
                     if (Character1.AssignedTo != null && Character1.AssignedTo.GetComponent<ITrainingRoom>() != null)
                     {
                         var traningRoom = Character1.AssignedTo.GetComponent<ITrainingRoom>();
-                        var ttt = new TimeSpan(0, 0, Character1.getBaseSkill(traningRoom.Ability)*2400 - Character1.getSkillExp(traningRoom.Ability));
-                        exploringText.text = "Skill levels in " + ttt.Hours + "H:" + ttt.Minutes + "M:" + ttt.Seconds + "S";
+                        var timeLeft = new TimeSpan(0, 0, Character1.getBaseSkill(traningRoom.Ability)*2400 - Character1.getSkillExp(traningRoom.Ability));
+                        exploringText.text = "Skill levels in " + timeLeft.Hours + "H:" + timeLeft.Minutes + "M:" + timeLeft.Seconds + "S";
                     }
                     else if (Character1.AssignedTo != null && Character1.AssignedTo.GetComponent<ISpellSchool>() != null)
                     {
                         var spellTraning = Character1.AssignedTo.GetComponent<ISpellSchool>();
-                        var ttt = new TimeSpan(0, 0, (StaticData.UnlockNewSpellAmount - Character1.SpellExp[spellTraning.School]));
+                        var timeLeft = new TimeSpan(0, 0, (StaticData.UnlockNewSpellAmount - Character1.SpellExp[spellTraning.School]));
 
-                        if (ttt.TotalSeconds > 0)
+                        if (timeLeft.TotalSeconds > 0)
                         {
-                            exploringText.text = "New skill in " + ttt.Hours + "H:" + ttt.Minutes + "M:" + ttt.Seconds + "S";
+                            exploringText.text = "New skill in " + timeLeft.Hours + "H:" + timeLeft.Minutes + "M:" + timeLeft.Seconds + "S";
                         }
                         else
                         {
@@ -435,37 +435,37 @@ namespace Assets.UILogic.Base
                 {
                     if (!Character1.isReturning && !Character1.isDead)
                     {
-                        Abilitys a = Abilitys.Strength;
+                        Abilitys ability = Abilitys.Strength;
                         switch (UnityEngine.Random.Range(0, 5))
                         {
                             case 0:
                             {
-                                a = Abilitys.Strength;
+                                ability = Abilitys.Strength;
                                 break;
                             }
                             case 1:
                             {
-                                a = Abilitys.Perception;
+                                ability = Abilitys.Perception;
                                 break;
                             }
                             case 2:
                             {
-                                a = Abilitys.Speech;
+                                ability = Abilitys.Speech;
                                 break;
                             }
                             case 3:
                             {
-                                a = Abilitys.Intelligence;
+                                ability = Abilitys.Intelligence;
                                 break;
                             }
                             case 4:
                             {
-                                a = Abilitys.Agility;
+                                ability = Abilitys.Agility;
                                 break;
                             }
                         }
 
-                        if (UnityEngine.Random.Range(1, 11) < Character1.getSkill(a))
+                        if (UnityEngine.Random.Range(1, 11) < Character1.getSkill(ability))
                         {
                             var e = StaticData.ListOfExploringEvents.FindAll(
                                 e1=>e1.EventReward != EventReward.Damage)[
