@@ -29,9 +29,9 @@ namespace Assets.UILogic.Base
                  SaveManager.GameSave.CharectersOnQuests
                             .Contains(BaseCharcter)))
             {
-                var characters1 = (SaveManager.GameSave.CharectersExploring ?? new System.Collections.Generic.List<charecterData>())
+                var charactersAway = (SaveManager.GameSave.CharectersExploring ?? new System.Collections.Generic.List<charecterData>())
                     .Concat(SaveManager.GameSave.CharectersOnQuests ?? new System.Collections.Generic.List<charecterData>());
-                foreach (var character in characters1)
+                foreach (var character in charactersAway)
                 {
                     if (character.ID == BaseCharcter.ID)
                     {

@@ -6,10 +6,10 @@ namespace Assets.UILogic.Base
     {
         public void FixedUpdate()
         {
-            DestroyIfInactive[] transforms =
+            DestroyIfInactive[] children =
                 gameObject.transform.GetComponentsInChildren<
                     DestroyIfInactive>(true);
-            foreach (var destroyIfInactive in transforms)
+            foreach (var destroyIfInactive in children)
             {
                 if (!destroyIfInactive.gameObject.activeSelf)
                 {
