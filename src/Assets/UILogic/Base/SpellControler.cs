@@ -16,26 +16,26 @@ namespace Assets.UILogic.Base
         {
             IsAddingNewSpell = false;
             gameObject.SetActive(true);
-            foreach (GameObject gameObject in SpellsForSelection)
+            foreach (GameObject spell in SpellsForSelection)
             {
-                gameObject.SetActive(false);
+                spell.SetActive(false);
             }
-            foreach (GameObject gameObject in spellsForDisplay)
+            foreach (GameObject spell in spellsForDisplay)
             {
-                gameObject.SetActive(true);
+                spell.SetActive(true);
             }
         }
 
         public void OpenAsSelection()
         {
             IsAddingNewSpell = true;
-            foreach (GameObject gameObject in spellsForDisplay)
+            foreach (GameObject spell in spellsForDisplay)
             {
-                gameObject.SetActive(false);
+                spell.SetActive(false);
             }
-            foreach (GameObject gameObject in SpellsForSelection)
+            foreach (GameObject spell in SpellsForSelection)
             {
-                gameObject.SetActive(true);
+                spell.SetActive(true);
             }
             gameObject.SetActive(true);
         }
