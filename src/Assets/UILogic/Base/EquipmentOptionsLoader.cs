@@ -22,15 +22,15 @@ namespace Assets.UILogic.Base
             Equipment equipment = new Equipment();
             EquipmentButton newButton = new EquipmentButton();
             this.ClearContent();
-            GameObject temp;
+            GameObject newButtonGameObject;
             int i = 1;
             if (equipType != null)
             {
-                temp = Instantiate(ButtonGameObject, base.gameObject.transform);
-                temp.GetComponent<RectTransform>().anchoredPosition = new Vector3((i * 300) - (175), 0);
-                temp.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+                newButtonGameObject = Instantiate(ButtonGameObject, base.gameObject.transform);
+                newButtonGameObject.GetComponent<RectTransform>().anchoredPosition = new Vector3((i * 300) - (175), 0);
+                newButtonGameObject.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 
-                newButton = temp.GetComponent<EquipmentButton>();
+                newButton = newButtonGameObject.GetComponent<EquipmentButton>();
                 newButton.Name.text = "Unequip";
                 newButton.description.text = "Unequip this item";
                 newButton.AmountText.gameObject.transform.parent.gameObject.SetActive(false);
@@ -73,10 +73,10 @@ namespace Assets.UILogic.Base
                         equipment = StaticData.ListOfEquipment.First(e => e.ID == itemID);
                     }
 
-                    temp = Instantiate(ButtonGameObject, base.gameObject.transform);
-                    temp.GetComponent<RectTransform>().anchoredPosition = new Vector3((i * 300) - (175), 0);
-                    temp.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
-                    newButton = temp.GetComponent<EquipmentButton>();
+                    newButtonGameObject = Instantiate(ButtonGameObject, base.gameObject.transform);
+                    newButtonGameObject.GetComponent<RectTransform>().anchoredPosition = new Vector3((i * 300) - (175), 0);
+                    newButtonGameObject.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+                    newButton = newButtonGameObject.GetComponent<EquipmentButton>();
                     newButton.Name.text = equipment.Name;
                     newButton.description.text = equipment.Description;
                     if (character != null)
@@ -160,8 +160,7 @@ namespace Assets.UILogic.Base
                         newButton.HeaderAmmountImage.color = new Color(0.38f, 0.623f, 0.956f);
                     }
 
-                    Sprite icon = Resources.Load<Sprite>(equipment.IconPath + "/" + equipment.ID);
-                    newButton.Icon.sprite = icon;
+                    newButton.Icon.sprite = Resources.Load<Sprite>(equipment.IconPath + "/" + equipment.ID);
                     i++;
                     base.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2((300 * (i + 2)), 0);
                 }

@@ -23,13 +23,13 @@ namespace Assets.UILogic.Base
         public void open()
         {
             Manager = FindObjectOfType<Manager>();
-            GameObject GameObject = Instantiate((GameObject)Resources.Load("SellItemPanel"), Manager.uiCanves.transform);
-            GameObject.GetComponent<RectTransform>().offsetMax = new Vector2(0, -100);
-            GameObject.GetComponent<RectTransform>().offsetMin = new Vector2(0, 100);
-            GameObject.transform.localScale = new Vector3(1, 1, 1);
-            GameObject.SetActive(false);
+            GameObject sellPanelGameObject = Instantiate((GameObject)Resources.Load("SellItemPanel"), Manager.uiCanves.transform);
+            sellPanelGameObject.GetComponent<RectTransform>().offsetMax = new Vector2(0, -100);
+            sellPanelGameObject.GetComponent<RectTransform>().offsetMin = new Vector2(0, 100);
+            sellPanelGameObject.transform.localScale = new Vector3(1, 1, 1);
+            sellPanelGameObject.SetActive(false);
 
-            SellAndDeconstructPanel = GameObject.GetComponent<SellAndDeconstructPanel>();
+            SellAndDeconstructPanel = sellPanelGameObject.GetComponent<SellAndDeconstructPanel>();
 
             loader.WarehouseMenuManager = this;
            
