@@ -24,7 +24,7 @@ namespace Assets.GameLogic.MainMenu
 		private bool load;
 
 		private AsyncOperation aysinc;
-		private float i;
+		private float fade;
 
 		private float rot;
 
@@ -56,12 +56,12 @@ namespace Assets.GameLogic.MainMenu
 				if (load) //if you pressed start
 				{
 					//is used to fade the menu out, also fades out the main menu music
-					i += Time.deltaTime;
-					img.color = new Color (1f, 1f, 1f, i);
-					this.music.volume = 1 - i;
+					fade += Time.deltaTime;
+					img.color = new Color (1f, 1f, 1f, fade);
+					this.music.volume = 1 - fade;
 
 					//starts the loading of the scene
-					if (i >= 1) 
+					if (fade >= 1) 
 					{
 						loodInfo.SetActive (true); //actives the loading screen
 
