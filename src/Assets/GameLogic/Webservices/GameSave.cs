@@ -166,9 +166,7 @@ namespace Assets.GameLogic.Webservices
             var bf = new BinaryFormatter { Binder = new SaveBinder() };
             ms.Write(bytes, 0, bytes.Length);
             ms.Seek(0, SeekOrigin.Begin);
-            object save = bf.Deserialize(ms);
-
-            return save;
+            return bf.Deserialize(ms);
         }
 
         /// <summary>

@@ -27,8 +27,7 @@ public class SaveData
             BinaryFormatter iFormatter = new BinaryFormatter();
             iStream.Write(data, 0, data.Length);
             iStream.Seek(0, SeekOrigin.Begin);
-            SaveData iData = (SaveData)iFormatter.Deserialize(iStream);
-            return iData;
+            return (SaveData)iFormatter.Deserialize(iStream);
         }
     }
 }
