@@ -1,4 +1,4 @@
-// The apprentices' jobs through the host's scene 1 and the buttons the player taps;
+// What the apprentices do, through the host's scene 1 and the buttons the player taps;
 // then the rules they rest on, through the real game classes.
 using System;
 using System.Collections.Generic;

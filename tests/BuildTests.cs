@@ -1,4 +1,4 @@
-// The rules that later jobs rest on, through the real classes.
+// The rules that building rests on (room counts, the room ID map), through the real classes.
 using System;
 using System.Collections.Generic;
 using Assets.Extensions;

@@ -1,4 +1,4 @@
-// Village jobs of guild progress, upkeep and saving, played through the host's scene 1,
+// Guild progress, upkeep and saving in the village, played through the host's scene 1,
 // then the rules they rest on, through the real game classes.
 using System;
 using System.IO;
@@ -19,7 +19,7 @@ namespace Tests
 {
     public class GuildProgressTests
     {
-        // ---- the jobs ----
+        // ---- in play ----
 
         [Fact]
         public void MissionsShowTasksCompleteCollectAndAfterTheSevenANewMissionIsMade()

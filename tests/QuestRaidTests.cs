@@ -286,7 +286,7 @@ namespace Tests
             Assert.InRange(SaveManager.GameSave.NextRaid, DateTime.Now.AddHours(5.9), DateTime.Now.AddHours(6));
         }
 
-        // ---- the rules the jobs rest on ----
+        // ---- the rules they rest on ----
 
         [Fact]
         public void TheBlowThatKillsEndsTheFightSoOnlyThatApprenticeGainsTheKill()
