@@ -184,8 +184,7 @@ namespace UnityEngine
         // A prefab asset: outside the scene, no lifecycle, not found by scene queries; Instantiate makes a scene object of it.
         public static GameObject Asset(string name)
         {
-            var g = new GameObject(name) { assetRoot = true, ownScene = null };
-            return g;
+            return new GameObject(name) { assetRoot = true, ownScene = null };
         }
 
         // The player's tap: OnPointerClick on the object's click handlers (or the nearest parent having one), and its Button's onClick.
