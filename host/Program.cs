@@ -65,55 +65,55 @@ namespace Host
         }
 
         // One command. Click and look take the rest of the line as PATH; type takes it as TEXT.
-        private static void Run(List<string> a)
+        private static void Run(List<string> words)
         {
-            string cmd = a[0];
-            string rest = string.Join(" ", a.GetRange(1, a.Count - 1));
+            string cmd = words[0];
+            string rest = string.Join(" ", words.GetRange(1, words.Count - 1));
             switch (cmd)
             {
                 case "quit":
                     throw new QuitException();
                 case "wait":
-                    Engine.Run(float.Parse(Arg(a, 1), CultureInfo.InvariantCulture));
+                    Engine.Run(float.Parse(Arg(words, 1), CultureInfo.InvariantCulture));
                     break;
                 case "click":
                     Act(rest, go => Engine.Click(go));
                     break;
                 case "drag":
-                    GameObject onto = Setup.Find(Arg(a, 2));
+                    GameObject onto = Setup.Find(Arg(words, 2));
                     if (onto == null)
                     {
-                        Console.WriteLine("no such object: " + a[2]);
+                        Console.WriteLine("no such object: " + words[2]);
                         break;
                     }
-                    Act(Arg(a, 1), go => Engine.Drag(go, onto));
+                    Act(Arg(words, 1), go => Engine.Drag(go, onto));
                     break;
                 case "type":
-                    Act(Arg(a, 1), go =>
+                    Act(Arg(words, 1), go =>
                     {
                         InputField field = Need<InputField>(go);
-                        field.text = string.Join(" ", a.GetRange(2, a.Count - 2));
+                        field.text = string.Join(" ", words.GetRange(2, words.Count - 2));
                         field.onEndEdit.Invoke(field.text);
                     });
                     break;
                 case "slide":
-                    Act(Arg(a, 1), go =>
+                    Act(Arg(words, 1), go =>
                     {
-                        Need<Slider>(go).value = float.Parse(Arg(a, 2), CultureInfo.InvariantCulture);
+                        Need<Slider>(go).value = float.Parse(Arg(words, 2), CultureInfo.InvariantCulture);
                     });
                     break;
                 case "pinch":
                     // Two fingers moving apart by PIXELS (zoom in) or together (negative), for one frame;
                     // they start 1000 pixels further apart than they move, so that they never cross.
-                    float apart = float.Parse(Arg(a, 1), CultureInfo.InvariantCulture);
+                    float apart = float.Parse(Arg(words, 1), CultureInfo.InvariantCulture);
                     Input.touches = new[] { new Touch(), new Touch { position = new Vector2(1000f + Math.Abs(apart) + apart, 0f), deltaPosition = new Vector2(apart, 0f) } };
                     Engine.Frame();
                     Input.touches = new Touch[0];
                     break;
                 case "key":
-                    if (!Enum.TryParse(Arg(a, 1), true, out KeyCode key))
+                    if (!Enum.TryParse(Arg(words, 1), true, out KeyCode key))
                     {
-                        Console.WriteLine("no such key: " + a[1]);
+                        Console.WriteLine("no such key: " + words[1]);
                         break;
                     }
                     Engine.Press(key);
@@ -128,13 +128,13 @@ namespace Host
             }
         }
 
-        private static string Arg(List<string> a, int i)
+        private static string Arg(List<string> words, int i)
         {
-            if (i >= a.Count)
+            if (i >= words.Count)
             {
-                throw new Exception(a[0] + ": missing argument");
+                throw new Exception(words[0] + ": missing argument");
             }
-            return a[i];
+            return words[i];
         }
 
         private static T Need<T>(GameObject go) where T : Component
