@@ -14,7 +14,7 @@ namespace Host
 {
     public static partial class GameScene
     {
-        // Gold: GoldUpdate counts tx up or down to Manager.Gold1, with its particles on while it moves, and shows the gems in gemtx.
+        // Gold: GoldUpdate counts tx up or down to Manager.Gold, with its particles on while it moves, and shows the gems in gemtx.
         private static GoldUpdate Gold(GameObject hud, Manager manager)
         {
             var gold = Ui.Add<GoldUpdate>("Gold", hud);

@@ -219,11 +219,11 @@ namespace Tests
             // Sell the circlet (250 gold), deconstruct the next item (rarity / 10 gems).
             Save.SkillsList.Add(15);
             OpenWarehouse();
-            int gold = manager.Gold1, gems = manager.ManaStones, circlets = Save.Warehouse.Count(id => id == 28);
+            int gold = manager.Gold, gems = manager.ManaStones, circlets = Save.Warehouse.Count(id => id == 28);
             Play.Tap(Store + "Items/ItemRow(Clone)#1/SellItemButton");
             Assert.Equal("Do you want to sell this item for 275 gold?", Play.Text("Canvas/SellItemPanel(Clone)/MessageText"));
             Play.Tap("ConfirmSellButton");
-            Assert.Equal(gold + 275, manager.Gold1);
+            Assert.Equal(gold + 275, manager.Gold);
             Assert.Equal(circlets - 1, Save.Warehouse.Count(id => id == 28));
             var next = Item(Save.Warehouse[0]);
             Play.Tap(Store + "Items/ItemRow(Clone)#1/DeconstructItemButton");
@@ -233,9 +233,9 @@ namespace Tests
 
             Play.Tap(Store + "BuyPotionButton");
             Assert.Equal(1, Save.HealthPotions);
-            Assert.Equal(gold + 175, manager.Gold1);
+            Assert.Equal(gold + 175, manager.Gold);
             Assert.Equal("x 1", Play.Text(Store + "PotionText"));
-            manager.Gold1 = 99;
+            manager.Gold = 99;
             Play.Tap(Store + "BuyPotionButton");
             Engine.Run(1.1f);
             Assert.Equal("Not enough", Play.Text(Pop + "Line1Text"));
@@ -318,12 +318,12 @@ namespace Tests
             ex.ExploringReturnStartTime = DateTime.Now.AddHours(-2);
             ex.RewardEarnedExploring = 150;
             ex.GoldEarnedExploring = 40;
-            int gold = manager.Gold1, items = Save.Warehouse.Count;
+            int gold = manager.Gold, items = Save.Warehouse.Count;
             OpenFirstListed();
             Engine.Frame();
             Assert.Equal("Ready to collect", Play.Text(Details + "exploringText"));
             Play.Tap(Details + "CollectButton");
-            Assert.Equal(gold + 40, manager.Gold1);
+            Assert.Equal(gold + 40, manager.Gold);
             Assert.Equal(items + 1, Save.Warehouse.Count);
             Assert.Empty(Save.CharectersExploring);
             var back = Apprentices().Single(c => c.ID == ex.ID);

@@ -75,14 +75,14 @@ namespace Tests
 
             var manager = Play.Village(data);
             Play.Build(3, "5,5");
-            Assert.Equal(3250, manager.Gold1);
+            Assert.Equal(3250, manager.Gold);
             Engine.Run(15);
 
             Play.Menu(data);
             Assert.Equal("Save 2 (selected)", Play.Text("Canvas/SaveSlot2/Text"));
             Play.Tap("SaveSlot0");
             manager = Play.Village(data);
-            Assert.Equal(3500, manager.Gold1);
+            Assert.Equal(3500, manager.Gold);
             Assert.Equal("Dirt", Play.Find("5,5").tag);
             Play.Build(9, "6,5");
             Engine.Run(15);

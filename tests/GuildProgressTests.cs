@@ -41,7 +41,7 @@ namespace Tests
 
             Play.Tap("MissionsButton");
             Assert.Contains("- Build 2 Orchard: 2/2", Play.Text("Canvas/MissionPanel(Clone)/TasksText"));
-            int gold = manager.Gold1;
+            int gold = manager.Gold;
             Play.Tap("CollectMissionButton");
             // 100 gold and 1000 renown, which is level 2 (+100 gold, +30 gems).
             Assert.Equal(gold + 100 + 100, SaveManager.GameSave.Gold);
@@ -143,13 +143,13 @@ namespace Tests
             Assert.Equal("Recruit 3 apprentices", Play.Text("Canvas/ObjectivePanel(Clone)/Objective2/DescriptionText"));
             Assert.Equal("X 1", Play.Text("Canvas/ObjectivePanel(Clone)/Objective3/RewardText"));
 
-            int gold = manager.Gold1;
-            manager.Gold1 += 400;
+            int gold = manager.Gold;
+            manager.Gold += 400;
             Engine.Frame();
             Assert.Equal("Coin counter : 400 / 1000", Play.Text("Canvas/ObjectiveOverlay/Panel/MessageText"));
 
             Objective done = SaveManager.GameSave.objectives[0];
-            manager.Gold1 += 600;
+            manager.Gold += 600;
             Engine.Run(1.2f);
             Assert.Equal(gold + 1000 + 250, SaveManager.GameSave.Gold);
             Assert.Equal(500, SaveManager.GameSave.Renown);
@@ -179,7 +179,7 @@ namespace Tests
 
             SaveManager.GameSave.LastDayTime = DateTime.Now.AddDays(-1);
             SaveManager.GameSave.Boosts = 1;
-            int gold = manager.Gold1;
+            int gold = manager.Gold;
             Engine.Frame();
             Assert.Equal("250 + 125 happiness bonuse!", Play.Text("Canvas/DailyReward(Clone)/RewardText"));
             Assert.Equal(gold + 375, SaveManager.GameSave.Gold);
@@ -278,16 +278,16 @@ namespace Tests
             Play.Tap("PersonButton");
             Play.Tap("Canvas/CharacterPanel(Clone)/CharacterList/Content/CharacterRow(Clone)");
             manager.Renown += 1000;
-            manager.Gold1 += 7;
+            manager.Gold += 7;
             Engine.Run(15.5f);
             var saved = (GameSave)new GameSave().ToObject(File.ReadAllBytes(Path.Combine(data, "save0.dat")));
-            Assert.Equal(manager.Gold1, saved.Gold);
+            Assert.Equal(manager.Gold, saved.Gold);
 
             manager = Play.Village(data);
             Assert.NotNull(Play.Find("4,4").GetComponent<Pub>());
             Assert.NotNull(Play.Find("8,4").GetComponent<Recruitment>());
             Assert.Equal("Room", Play.Find("4,4").tag);
-            Assert.Equal(saved.Gold, manager.Gold1);
+            Assert.Equal(saved.Gold, manager.Gold);
             Assert.Equal(saved.ManaStones, manager.ManaStones);
             Assert.Equal(2, SaveManager.GameSave.GuildLevel);
             Assert.Equal(saved.RoomsInDeck, SaveManager.GameSave.RoomsInDeck);
@@ -384,10 +384,10 @@ namespace Tests
             SaveManager.GameSave.objectives = new[] { chests, StaticData.ListOfObjectives[0].DeepCopy(), StaticData.ListOfObjectives[2].DeepCopy() };
             var other = new Objective { ID = 99, Name = "Other", ObjectiveType = Objective.objectiveType.Kills, Quantity = 5, RewardType = Objective.rewardType.Gold, RewardQuantity = 7 };
             StaticData.ListOfObjectives = new System.Collections.Generic.List<Objective> { other };
-            int gold = manager.Gold1;
+            int gold = manager.Gold;
 
             GameEvents.eventTrigered(Objective.objectiveType.Chest, 2, manager);
-            Assert.Equal(gold + 300, manager.Gold1);
+            Assert.Equal(gold + 300, manager.Gold);
             Assert.Equal(500, manager.Renown);
             Assert.Equal("Other", SaveManager.GameSave.objectives[0].Name);
             Assert.NotSame(other, SaveManager.GameSave.objectives[0]);
@@ -398,10 +398,10 @@ namespace Tests
         {
             var manager = Play.Village();
             Play.Tap("MissionsButton");
-            int gold = manager.Gold1;
+            int gold = manager.Gold;
             manager.MissionMaster.collect();
             Assert.Equal(0, SaveManager.GameSave.CurrentMission);
-            Assert.Equal(gold, manager.Gold1);
+            Assert.Equal(gold, manager.Gold);
             Assert.Equal("Mission 1 - Humble Beginnings ", Play.Text("Canvas/MissionPanel(Clone)/NameText"));
 
             SaveManager.GameSave.CharectersExploring.Add(null);

@@ -88,15 +88,15 @@ namespace Tests
             Assert.Equal(potions + 1, SaveManager.GameSave.HealthPotions);
             Engine.Run(3);
 
-            int gold = manager.Gold1;
+            int gold = manager.Gold;
             Engine.Drag(quester.gameObject, start.gameObject);
             Assert.True(Popup("Gold Found", 6));
-            int found = manager.Gold1 - gold;
+            int found = manager.Gold - gold;
             Assert.InRange(found, 50, 249);
             Assert.Equal("+" + found, Play.Text("Line2Text"));
-            Assert.Equal(manager.Gold1, SaveManager.GameSave.Gold);
+            Assert.Equal(manager.Gold, SaveManager.GameSave.Gold);
             Engine.Run(3);
-            Assert.Equal(manager.Gold1.ToString(), Play.Text("GoldText"));
+            Assert.Equal(manager.Gold.ToString(), Play.Text("GoldText"));
 
             Engine.Drag(quester.gameObject, next.gameObject);
             Engine.Run(4);
@@ -270,7 +270,7 @@ namespace Tests
         {
             Manager manager = Raided(Play.NewData());
             UnityEngine.Object.FindObjectOfType<Character>().health = 1000; // no blow fells it, which would cost 10 gold
-            int gold = manager.Gold1;
+            int gold = manager.Gold;
             for (int i = 0; i < 120 && UnityEngine.Object.FindObjectsOfType<Enemy>().Length > 0; i++)
             {
                 Engine.Run(1);
@@ -278,7 +278,7 @@ namespace Tests
 
             Assert.True(Popup("Raid Reward", 3));
             Assert.Equal("Gold: 25", Play.Text("Line2Text"));
-            Assert.Equal(gold + 25, manager.Gold1);
+            Assert.Equal(gold + 25, manager.Gold);
             Assert.False(manager.Raid.isInRaid);
             Assert.Null(Setup.Find("Canvas/Danger(Clone)"));
             Assert.NotNull(Setup.Find("HudButtons"));

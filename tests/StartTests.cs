@@ -16,7 +16,7 @@ namespace Tests
             var manager = Play.Village(data);
             Assert.Equal("Dirt", Play.Find("5,5").tag);
             Assert.Equal("Background", Play.Find("2,2").tag);
-            Assert.Equal(3500, manager.Gold1);
+            Assert.Equal(3500, manager.Gold);
             Assert.Equal("3500", Play.Text("GoldText"));
             Assert.Equal("1000", Play.Text("GemText"));
 

@@ -41,7 +41,7 @@ namespace Tests
             Play.Tap("5,5");
             Assert.Equal("Room", Play.Find("5,5").tag);
             Assert.Equal("Pub", Play.Find("5,5").GetComponent<IRooms>().Name);
-            Assert.Equal(3250, manager.Gold1);
+            Assert.Equal(3250, manager.Gold);
             Assert.DoesNotContain(3, SaveManager.GameSave.RoomsInDeck);
             Engine.Run(2);
             Assert.Equal("3250", Play.Text("Canvas/Hud/Gold/GoldText"));
@@ -54,7 +54,7 @@ namespace Tests
 
             Play.Build(9, "7,5");
             Assert.Equal("Orchard", Play.Find("7,5").GetComponent<IRooms>().Name);
-            Assert.Equal(3000, manager.Gold1);
+            Assert.Equal(3000, manager.Gold);
 
             // The save holds both rooms: the village comes back with them.
             manager = Play.Village(data);
@@ -63,7 +63,7 @@ namespace Tests
             Assert.Equal(3000, SaveManager.GameSave.Gold);
 
             // A row whose room costs more gold than there is cannot be picked.
-            manager.Gold1 = 499;
+            manager.Gold = 499;
             OpenBuildMenu();
             Assert.Equal("Cost: 500 gold", Play.Text(Rows + "9/CostText"));
             Play.Tap(Rows + "9/BuildRoomButton");
@@ -82,7 +82,7 @@ namespace Tests
             Assert.Equal(state.none, manager.State);
             Assert.Null(Setup.Find("select"));
             Assert.Null(Setup.Find("CancelBuildButton"));
-            Assert.Equal(3500, manager.Gold1);
+            Assert.Equal(3500, manager.Gold);
         }
 
         [Fact]
@@ -126,9 +126,9 @@ namespace Tests
             pub.pointsGained = pub.NeededPoints - 1;
             Engine.Run(2);
             Assert.NotNull(Play.Find("5,5").transform.Find("selectPub"));
-            int gold = manager.Gold1;
+            int gold = manager.Gold;
             Play.Tap("5,5");
-            Assert.Equal(gold + 150, manager.Gold1);
+            Assert.Equal(gold + 150, manager.Gold);
             Assert.Equal(0, pub.pointsGained);
             Engine.Frame();
             Assert.Null(Play.Find("5,5").transform.Find("selectPub"));
@@ -230,9 +230,9 @@ namespace Tests
             Assert.Equal(4, SaveManager.GameSave.Boosts);
             Engine.Run(1);
             Assert.NotNull(Play.Find("5,5").transform.Find("selectPub"));
-            int gold = manager.Gold1;
+            int gold = manager.Gold;
             Play.Tap("5,5");
-            Assert.Equal(gold + 150, manager.Gold1);
+            Assert.Equal(gold + 150, manager.Gold);
 
             // No boosts left: the room stays as it is.
             SaveManager.GameSave.Boosts = 0;
@@ -255,7 +255,7 @@ namespace Tests
             Play.Tap("MenuButton");
             Play.Tap("RemoveButton");
             Play.Tap("ConfirmRemoveButton");
-            Assert.Equal(3250 + 200, manager.Gold1);
+            Assert.Equal(3250 + 200, manager.Gold);
             Assert.Contains(3, SaveManager.GameSave.RoomsInDeck);
             Assert.Equal("Dirt", Play.Find("5,5").tag);
             Assert.Equal("Dirt", Play.Find("5,5").GetComponent<IRooms>().Name);

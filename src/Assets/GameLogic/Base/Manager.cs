@@ -64,7 +64,7 @@ namespace Assets.GameLogic.Base
         public RewardsHandle RewardsHandle;
         public GameObject ObjectivesGameObject;
         private int manaStones;
-        private int Gold;
+        private int gold;
         private int veg;
         private int chicken;
         private int apples;
@@ -124,25 +124,25 @@ namespace Assets.GameLogic.Base
                 CheckForDaily();
             }
         }
-        public int Gold1
+        public int Gold
         {
             get
             {
-                return Gold;
+                return gold;
             }
             set {
                 int i = 0;
-                if (value > Gold)
-                    i = value - Gold;
+                if (value > gold)
+                    i = value - gold;
 
                 if (value < 0)
                 {
-                    Gold = 0;
+                    gold = 0;
                 }
                 else
 
                 {
-                    Gold = value;
+                    gold = value;
                 }
                 try
                 {
@@ -187,7 +187,7 @@ namespace Assets.GameLogic.Base
                 catch (Exception)
                 {
                 }
-                SaveManager.GameSave.Gold = Gold;
+                SaveManager.GameSave.Gold = gold;
                 GameEvents.eventTrigered(Objective.objectiveType.Gold,i,this);           }
         }
         public int Renown
@@ -211,7 +211,7 @@ namespace Assets.GameLogic.Base
                     SaveManager.GameSave.Renown = renown;
                     SaveManager.GameSave.skillpoints++;
                     ManaStones += SaveManager.GameSave.GuildLevel * 15;
-                    Gold1 += SaveManager.GameSave.GuildLevel * 50;
+                    Gold += SaveManager.GameSave.GuildLevel * 50;
                     GameObject go = Instantiate(Resources.Load("LevelUp"), uiCanves.transform) as GameObject;
                     go.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
                     go.GetComponent<LevelUpPanel>().open(SaveManager.GameSave.GuildLevel * 50, SaveManager.GameSave.GuildLevel * 15, SaveManager.GameSave.GuildLevel);
@@ -459,7 +459,7 @@ namespace Assets.GameLogic.Base
                 Component room = roomGameObject.AddComponent(newRoomType);
                 (room as IRooms).manager = this;
                 roomGameObject.GetComponent<Image>().sprite = Sprite.Create((Texture2D)Resources.LoadAll((Activator.CreateInstance(newRoomType) as IRooms).imageFolder)[0], new Rect(0, 0, 500, 500), new Vector2());
-                Gold1 -= (room as IRooms).BaseCost;
+                Gold -= (room as IRooms).BaseCost;
                 endBuildMode();
 
                 if ((room as IRooms).ID > 0)
@@ -500,7 +500,7 @@ namespace Assets.GameLogic.Base
         public void removeRoom()
         {
             RoomData.gameObject.SetActive(false);
-            Gold += RoomData.room.BaseCost / 2;
+            gold += RoomData.room.BaseCost / 2;
             BuildId = 0;
             RoomData.RoomGameObject.tag = "Dirt";
             SaveManager.GameSave.RoomsInDeck.Add(RoomData.room.ID);
@@ -811,9 +811,9 @@ namespace Assets.GameLogic.Base
         public void LoadGameStart()
         {
             LastupdateDateTime = DateTime.Now;
-            Gold = SaveManager.GameSave.Gold;
+            gold = SaveManager.GameSave.Gold;
             numberOfCharecters = SaveManager.GameSave.numberOfCharecters;
-            goldUpdate.Gold = Gold1;
+            goldUpdate.Gold = Gold;
             ManaStones = SaveManager.GameSave.ManaStones;
             goldUpdate.Gem = SaveManager.GameSave.ManaStones;
             veg = Mathf.Max(0, (int)(SaveManager.GameSave.Food.veg * 0.9f) - 10);//Reduce the amount of veg by a small amount so that and the charecters dont suffer death so quickly its a one time thing
@@ -836,8 +836,8 @@ namespace Assets.GameLogic.Base
         }
         public void LoadQuestStart()
         {
-            Gold = SaveManager.GameSave.Gold;
-            goldUpdate.Gold = Gold1;
+            gold = SaveManager.GameSave.Gold;
+            goldUpdate.Gold = Gold;
             ManaStones = SaveManager.GameSave.ManaStones;
             goldUpdate.Gem = SaveManager.GameSave.ManaStones;
             LoadCharecter(SaveManager.GameSave.CharectersOnQuests[StaticData.CharToUseInQuest]);
@@ -1057,7 +1057,7 @@ namespace Assets.GameLogic.Base
                 {
                     SaveManager.GameSave.TutorialBools[0] = true;
 
-                    Gold1 += 250 + (int)(250 * happyness);
+                    Gold += 250 + (int)(250 * happyness);
                     var go = Instantiate(Resources.Load("DailyReward"), uiCanves.transform) as GameObject;
                     go.GetComponent<RectTransform>().offsetMax = new Vector2(-100, -100);
                     go.GetComponent<RectTransform>().offsetMin = new Vector2(100, 100);
@@ -1130,7 +1130,7 @@ namespace Assets.GameLogic.Base
         }
         public void rewardedGold(int gold)
         {
-            Gold1 += gold;
+            Gold += gold;
         }
         public void OpenChars()
         {

@@ -182,7 +182,7 @@ namespace Assets.GameLogic.Base
             }
             if (missionComplete)
             {
-                Manager.Gold1 += mission.GoldReward;
+                Manager.Gold += mission.GoldReward;
                 Manager.Renown += mission.RenownReward;
                 Manager.ManaStones += mission.GemReward;
 

@@ -520,7 +520,7 @@ namespace Assets.GameLogic.Enemy
                             if (character.health <= 0)
                             {
                                 character.health = 0;
-                                character.Manager.Gold1 -= 10;
+                                character.Manager.Gold -= 10;
                             }
 
                             if (Random.Range(0, 4) == 2)

@@ -85,7 +85,7 @@ namespace Assets.GameLogic.Raid
                 DangerGameObject.SetActive(false);
                     isInRaid = false;
                     Manager.PopUpNotification.open("Raid Reward", "Gold: " + Mathf.Min(SaveManager.GameSave.GuildLevel, 20)*25);
-                    Manager.Gold1 += Mathf.Min(SaveManager.GameSave.GuildLevel, 20) * 25;
+                    Manager.Gold += Mathf.Min(SaveManager.GameSave.GuildLevel, 20) * 25;
                 Destroy(DangerGameObject);
                 DangerGameObject = null;
                     foreach (GameObject item in ItemsToHide)

@@ -167,7 +167,7 @@ namespace Assets.GameLogic.Rooms
             if (isReadyForColection)
             {
                 Destroy(gameObject.transform.Find("selectPub").gameObject);
-                manager.Gold1 += Output;
+                manager.Gold += Output;
                 isReadyForColection = false;
                 pointsGained = 0;
                 manager.AudioSource.clip = manager.CoinCollection;

@@ -175,7 +175,7 @@ namespace Assets.GameLogic.Rooms
             {
                 Random.InitState(DateTime.Now.Millisecond);
                 Destroy(gameObject.transform.Find("selectRecruitment").gameObject);
-                manager.Gold1 += Output;
+                manager.Gold += Output;
                 isReadyForColection = false;
                 pointsGained = 0;
                 manager.AddCharecter(gameObject, Random.Range(0,5));

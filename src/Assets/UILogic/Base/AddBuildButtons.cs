@@ -81,7 +81,7 @@ namespace Assets.UILogic.Base
                 details.DeckText.text = "In deck: " + inDeck;
                 details.CostText.text = locked ? "Unlocks at guild level " + room.unlockCost : "Cost: " + room.BaseCost + " gold";
                 details.LockedGameObject.SetActive(locked);
-                details.BuildButton.interactable = !locked && inDeck > 0 && Manager.Gold1 >= room.BaseCost;
+                details.BuildButton.interactable = !locked && inDeck > 0 && Manager.Gold >= room.BaseCost;
             }
         }
 

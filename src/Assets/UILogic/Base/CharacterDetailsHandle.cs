@@ -414,7 +414,7 @@ namespace Assets.UILogic.Base
                 RewardHandle.ChestOpened(100, 100  * (ExploreRewardToLevel(ex.RewardEarnedExploring)), 1);
             }
            
-            Manager.Gold1 += ex.GoldEarnedExploring;
+            Manager.Gold += ex.GoldEarnedExploring;
             Manager.LoadCharecter(ex);
             gameObject.SetActive(false);
         }

@@ -21,7 +21,7 @@ namespace Assets.UILogic.Base
         // Use this for initialization
         public void Start()
         {
-            this.Gold = this.Manager.Gold1;
+            this.Gold = this.Manager.Gold;
             this.Gem = this.Manager.ManaStones;
 
             this.StartCoroutine("CheckChange");
@@ -31,15 +31,15 @@ namespace Assets.UILogic.Base
         {
             while (true)
             {
-                if (this.Gold < this.Manager.Gold1)
+                if (this.Gold < this.Manager.Gold)
                 {
-                    this.Gold += (this.Manager.Gold1 - this.Gold) > 10 ? 10 : 1;
+                    this.Gold += (this.Manager.Gold - this.Gold) > 10 ? 10 : 1;
                     this.tx.text = this.Gold.ToString();
                     this.sParticle.enabled = true;
                 }
-                else if (this.Gold > this.Manager.Gold1)
+                else if (this.Gold > this.Manager.Gold)
                 {
-                    this.Gold -= (this.Gold - this.Manager.Gold1) > 10 ? 10 : 1;
+                    this.Gold -= (this.Gold - this.Manager.Gold) > 10 ? 10 : 1;
                     this.tx.text = this.Gold.ToString();
                     this.sParticle.enabled = true;
                 }

@@ -71,7 +71,7 @@ namespace Assets.UILogic.Base
             }
             else
             {
-                this.Manager.Gold1 += this.Value;
+                this.Manager.Gold += this.Value;
                 SaveManager.GameSave.Warehouse.Remove(this.ItemID);
                 this._loader.BuildContent(new Character(), null);
             }
@@ -90,7 +90,7 @@ namespace Assets.UILogic.Base
             }
             else
             {
-                this.Manager.Gold1 += this.Value;
+                this.Manager.Gold += this.Value;
                 SaveManager.GameSave.RoomsInDeck.Remove(this.ItemID);
                 this._loader.BuildContent(new Character(), null);
             }

@@ -120,10 +120,10 @@ namespace Assets.UILogic.Base
 
         public void buyPotions()
         {
-            if (Manager.Gold1 >= 100)
+            if (Manager.Gold >= 100)
             {
                 SaveManager.GameSave.HealthPotions++;
-                Manager.Gold1 -= 100;
+                Manager.Gold -= 100;
                 PotionText.text = "x " + SaveManager.GameSave.HealthPotions;
             }
             else

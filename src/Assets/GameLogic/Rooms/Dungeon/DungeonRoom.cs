@@ -202,7 +202,7 @@ namespace Assets.GameLogic.Rooms.Dungeon
             if (AssignedCharacter != null && AssignedCharacter.Count > 0 && gameObject.GetComponentInChildren<Character.Character>() != null && EventType == DEventType.GoldDrop)
             {
                 var gold = UnityEngine.Random.Range(50, 250);
-                manager.Gold1 += gold;
+                manager.Gold += gold;
                 manager.PopUpNotification.open("Gold Found", "+" + gold);
                 EventType = DEventType.None;
             }//grab gold
