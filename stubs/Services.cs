@@ -17,18 +17,34 @@ namespace GooglePlayGames.BasicApi
     }
 }
 
+namespace GooglePlayGames.BasicApi.SavedGame
+{
+    public enum SelectUIStatus { SavedGameSelected = 1, UserClosedUI = 2, AuthenticationError = -3 }
+
+    public interface ISavedGameMetadata { }
+
+    public interface ISavedGameClient
+    {
+        void ShowSelectSavedGameUI(string uiTitle, uint maxDisplayedSavedGames, bool showCreateSaveUI, bool showDeleteSaveUI,
+            Action<SelectUIStatus, ISavedGameMetadata> callback);
+    }
+}
+
 namespace GooglePlayGames
 {
     using GooglePlayGames.BasicApi;
+    using GooglePlayGames.BasicApi.SavedGame;
 
-    // The service is never signed in: callbacks answer false, GetAchievement answers null.
-    public class PlayGamesPlatform
+    // The service is never signed in: callbacks answer false or AuthenticationError, GetAchievement answers null.
+    public class PlayGamesPlatform : ISavedGameClient
     {
         public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
         public bool IsAuthenticated() => false;
         public void IncrementAchievement(string achievementID, int steps, Action<bool> callback) => callback?.Invoke(false);
         public Achievement GetAchievement(string achievementId) => null;
-        public void ShowSelectSavedGameUI(string title, Action<bool> callback) => callback?.Invoke(false);
+        public ISavedGameClient SavedGame => this;
+        public void ShowSelectSavedGameUI(string uiTitle, uint maxDisplayedSavedGames, bool showCreateSaveUI, bool showDeleteSaveUI,
+            Action<SelectUIStatus, ISavedGameMetadata> callback) => callback?.Invoke(SelectUIStatus.AuthenticationError, null);
     }
 }
 

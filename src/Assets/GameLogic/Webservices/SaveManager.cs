@@ -5,6 +5,7 @@ using Assets.GameLogic.Base;
 using Assets.GameLogic.Character;
 using Assets.GameLogic.Events;
 using GooglePlayGames;
+using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine;
 using Spell = Assets.GameLogic.Spells.Spells;
 
@@ -88,9 +89,9 @@ namespace Assets.GameLogic.Webservices
         /// </summary>
         public void ShowSelectUI()
         {
-            PlayGamesPlatform.Instance.ShowSelectSavedGameUI("Saved games", (bool selected) =>
+            PlayGamesPlatform.Instance.SavedGame.ShowSelectSavedGameUI("Saved games", 3, false, false, (SelectUIStatus status, ISavedGameMetadata game) =>
             {
-                if (!selected)
+                if (status != SelectUIStatus.SavedGameSelected)
                 {
                     Debug.Log("No saved game chosen.");
                 }
