@@ -548,7 +548,6 @@ namespace Assets.UILogic.Base
                 else
                 {
                     SaveManager.GameSave.Charecters.Find(e => e.ID == Character1.ID).health = Character1.health;
-                    Character1.health = Character1.health;
                     openCharacterDetails(Character1);
                 }
                 SaveManager.GameSave.HealthPotions--;

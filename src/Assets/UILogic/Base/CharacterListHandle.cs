@@ -205,13 +205,13 @@ namespace Assets.UILogic.Base
                 {
                     CharData =
                     CharData.
-                        Where(r => !string.IsNullOrEmpty(r.ID)).OrderByDescending(r => r.level).Select(r => r);
+                        Where(r => !string.IsNullOrEmpty(r.ID)).OrderByDescending(r => r.level);
                 }
                 else if (mode == CharcterListMode.selectForRoom)
                 {
                     CharData =
                     CharData.
-                        Where(r => !string.IsNullOrEmpty(r.ID)).OrderByDescending(r => Manager.DataToCharacter(r).getSkill((Room.GetComponent<IRooms>().Ability))).Select(r => r);
+                        Where(r => !string.IsNullOrEmpty(r.ID)).OrderByDescending(r => Manager.DataToCharacter(r).getSkill((Room.GetComponent<IRooms>().Ability)));
                 }
                 foreach (var character in CharData)
                 {

@@ -59,7 +59,7 @@ namespace Assets.UILogic.Base
                 i++;
             }
 
-            var itemIDs = SaveManager.GameSave.Warehouse.Select(e => e).Distinct().ToList();
+            var itemIDs = SaveManager.GameSave.Warehouse.Distinct().ToList();
             foreach (var itemID in itemIDs)
             {
                 try
@@ -85,7 +85,7 @@ namespace Assets.UILogic.Base
                     }
                     newButton.equipment = equipment;
                     newButton.loader = this;
-                    newButton.AmountText.text = "X " + SaveManager.GameSave.Warehouse.Select(e => e).Count(e => e == itemID);
+                    newButton.AmountText.text = "X " + SaveManager.GameSave.Warehouse.Count(e => e == itemID);
                     if (this.WarehouseMenuManager != null)
                     {
                         newButton.SellAndDeconstructPanel = this.WarehouseMenuManager.SellAndDeconstructPanel;

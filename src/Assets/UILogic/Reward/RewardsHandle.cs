@@ -56,7 +56,7 @@ namespace Assets.UILogic.Reward
           
             for (int i = 0; i < ammount; i++)
             {
-                var eq = StaticData.ListOfEquipment.Select(e => e).Where(e => e.rarity >= minRarity && e.rarity <= maxRarity);
+                var eq = StaticData.ListOfEquipment.Where(e => e.rarity >= minRarity && e.rarity <= maxRarity);
                 var id = eq.ToArray()[(Random.Range(0, eq.Count()))].ID;
                 Assets.GameLogic.Webservices.SaveManager.GameSave.Warehouse.Add(id);
                 itemsToAdd.Add(id);
@@ -64,7 +64,7 @@ namespace Assets.UILogic.Reward
             }
             for (int i = 0; i < legenderys; i++)
             {
-                var eq = StaticData.ListOfEquipment.Select(e => e).Where(e => e.rarity >= 900 && e.rarity <= 1000);
+                var eq = StaticData.ListOfEquipment.Where(e => e.rarity >= 900 && e.rarity <= 1000);
                 var id = eq.ToArray()[(Random.Range(0, eq.Count()))].ID;
                 Assets.GameLogic.Webservices.SaveManager.GameSave.Warehouse.Add(id);
                 itemsToAdd.Add(id);
@@ -76,7 +76,7 @@ namespace Assets.UILogic.Reward
         {
             for (int i = 0; i < ammount; i++)
             {
-                var eq = StaticData.ListOfEquipment.Select(e => e).Where(e => e.rarity >= minRarity && e.rarity <= maxRarity && e.EquipType != Assets.GameLogic.Character.Equipment.EquipmentType.Misc);
+                var eq = StaticData.ListOfEquipment.Where(e => e.rarity >= minRarity && e.rarity <= maxRarity && e.EquipType != Assets.GameLogic.Character.Equipment.EquipmentType.Misc);
                 var id = eq.ToArray()[(Random.Range(0, eq.Count()))].ID;
                 Assets.GameLogic.Webservices.SaveManager.GameSave.Warehouse.Add(id);
                 itemsToAdd.Add(id);
@@ -89,7 +89,7 @@ namespace Assets.UILogic.Reward
         {
             for (int i = 0; i < ammount; i++)
             {
-                var eq = StaticData.ListOfEquipment.Select(e => e).Where(e => e.rarity >= minRarity && e.rarity <= maxRarity && e.EquipType == Assets.GameLogic.Character.Equipment.EquipmentType.Misc);
+                var eq = StaticData.ListOfEquipment.Where(e => e.rarity >= minRarity && e.rarity <= maxRarity && e.EquipType == Assets.GameLogic.Character.Equipment.EquipmentType.Misc);
                 var id = eq.ToArray()[(Random.Range(0, eq.Count()))].ID;
                 Assets.GameLogic.Webservices.SaveManager.GameSave.Warehouse.Add(id);
                 itemsToAdd.Add(id);
