@@ -19,7 +19,7 @@ namespace GooglePlayGames.BasicApi
 
 namespace GooglePlayGames.BasicApi.SavedGame
 {
-    public enum SelectUIStatus { SavedGameSelected = 1, UserClosedUI = 2, AuthenticationError = -3 }
+    public enum SelectUIStatus { SavedGameSelected = 1, AuthenticationError = -3 }
 
     public interface ISavedGameMetadata { }
 
