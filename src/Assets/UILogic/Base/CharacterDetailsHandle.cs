@@ -507,8 +507,8 @@ namespace Assets.UILogic.Base
                         }
                     }
                 }
-                SaveManager.GameSave.CharectersExploring.Find(e => e.ID == Character1.ID).ExploreLastupdateDateTime =
-                    SaveManager.GameSave.CharectersExploring.Find(e => e.ID == Character1.ID).ExploreLastupdateDateTime.AddMinutes(numberOfEvents * 10);
+                SaveManager.GameSave.CharectersExploring.Find(e => e.ID == Character1.ID).ExploreLastupdateDateTime +=
+                    TimeSpan.FromMinutes(numberOfEvents * 10);
 
                 foreach (var Event in SaveManager.GameSave.CharectersExploring.Find(e => e.ID == Character1.ID).Events)
                 {
